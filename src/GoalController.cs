@@ -241,7 +241,7 @@ public class GoalController : MonoBehaviour
                 _components._goRulesTime.transform.position = _components._v3PosIconLeft.position;
                 _components._goRulesMaxVale.SetActive(true);
                 _components._goRulesMaxVale.transform.position = _components._v3PosIconRight.position;
-            }else if (_eGameMode == eGameMode._eTimeAndPuzzle || _eGameMode == eGameMode._eTimePerPlusPuzzle)
+            }else if (_eGameMode == eGameMode._eTimePlusPuzzle || _eGameMode == eGameMode._eTimePerPlusPuzzle)
             {
                 _components._goRulesTime.SetActive(true);
                 _components._goRulesTime.transform.position = _components._v3PosIconLeft.position;
