@@ -82,6 +82,7 @@ public class AppController : MonoBehaviour
     private SceneLevelsClassic       _sceneLevelsClassic;
     private SceneQuickView    _sceneQuickView;
     private ScenePexesso      _scenePexesso;
+    private SceneIntro        _sceneIntro;
 
     private LvlLockController _scrLocked;
 	private AtchievementsController _scrAchievementController;
@@ -168,7 +169,7 @@ public class AppController : MonoBehaviour
 
         _bWasFirstCharacter = Data.LoadFirstCharacter();
 
-        // Scene scripts must be fetched before loadSettings and showGameMode, because those paths
+        // Scene scripts must be fetched before loadSettings and the intro, because those paths
         // call into _sceneMenu and _sceneGame.
         initScenesScipts();
 
@@ -178,11 +179,11 @@ public class AppController : MonoBehaviour
 			playMusic(_music._acMusicMenu);
 		}
 
-        // Every panel is turned off first, so only the screen chosen by showGameMode ends up
-        // visible.
+        // Every panel is turned off first, so only the intro is visible; it opens the menu when it
+        // ends, and the menu's Play calls showGameMode.
         disableAllScenes();
 
-        showGameMode();
+        _sceneIntro.PlayIntro();
 
         
     }
@@ -207,6 +208,7 @@ public class AppController : MonoBehaviour
         _sceneLevelsClassic = _scenes._sceneLevelsClassic.GetComponent<SceneLevelsClassic>();
         _sceneQuickView = _scenes._sceneView.GetComponent<SceneQuickView>();
         _scenePexesso = _scenes._scenePexesso.GetComponent<ScenePexesso>();
+        _sceneIntro = _scenes._sceneIntro.GetComponent<SceneIntro>();
 
         _sceneMenu.init(this);
         _sceneGame.init(this);
@@ -221,6 +223,7 @@ public class AppController : MonoBehaviour
         _sceneLevelsClassic.Init(this);
         _sceneQuickView.Init(this);
         _scenePexesso.Init(this);
+        _sceneIntro.Init(this);
 
     }
 

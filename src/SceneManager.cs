@@ -19,6 +19,7 @@ public class Scenes {
 	public GameObject _sceneCredits;
 	public GameObject _sceneCredits_v2;
 	public GameObject _scenePexesso;
+	public GameObject _sceneIntro;
 }
 
 /// <summary>
