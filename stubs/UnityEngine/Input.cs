@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Input: keys, Fire1 and the mouse as the host sets them for one frame; no touches (desktop).
+// Stands in for UnityEngine.Input: keys, Fire1, the mouse and touches as the host sets them for one frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,11 +18,12 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static bool clicked;
+        static readonly List<Touch> frameTouches = new List<Touch>();
 
         public static Vector3 mousePosition { get; internal set; }
-        public static int touchCount => 0;
-        public static Touch[] touches => new Touch[0];
-        public static Touch GetTouch(int index) => throw new System.ArgumentOutOfRangeException(nameof(index), "no touches on a desktop player");
+        public static int touchCount => frameTouches.Count;
+        public static Touch[] touches => frameTouches.ToArray();
+        public static Touch GetTouch(int index) => frameTouches[index];
 
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetButtonDown(string buttonName) => buttonName == "Fire1" && clicked;
@@ -37,9 +38,14 @@ namespace UnityEngine
             clicked = true;
         }
 
+        // Host: one touch during the next frame.
+        public static void AddTouch(TouchPhase phase, Vector2 position) =>
+            frameTouches.Add(new Touch { position = position, phase = phase });
+
         internal static void EndFrame()
         {
             keysDown.Clear();
+            frameTouches.Clear();
             clicked = false;
         }
     }
