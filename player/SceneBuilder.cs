@@ -182,7 +182,7 @@ public static class SceneBuilder
         var buttons = new GameObject[5];
         for (int i = 0; i < 5; i++)
         {
-            buttons[i] = Button<ButtonCredits>(names[i], p, "buttonCreditsClick");
+            buttons[i] = Button<ButtonCredits>(names[i], p, "buttonCreditsClick", null, null);   // click only: a press clip would block the click clip
             var credit = buttons[i].GetComponent<ButtonCredits>();
             credit._bAnimatedButton = true;
             credit._iType = i;
@@ -404,7 +404,7 @@ public static class SceneBuilder
             warrior._cLocked = new Color(0.2f, 0.2f, 0.2f);
         }
         var unlock = Go("UnlockWindow", p);
-        unlock.AddComponent<Animation>();
+        unlock.AddComponent<Animation>().clip = new AnimationClip { name = "unlockShow", length = 2f };   // the reveal's window, seen while it plays
         var voices = new AudioClip[13];
         for (int i = 0; i < 13; i++) voices[i] = new AudioClip { name = "voice" + (i + 1) };
         var gallery = p.AddComponent<SceneGallery>();
