@@ -109,9 +109,9 @@ public class AtchievementsController : MonoBehaviour
     //Navysenie populacie bojovnikov
     public void incrementValues(int _iValue, int _iCount)
     {
-        // Only values already below zero are skipped; a value of exactly 0 is decremented again,
-        // goes negative, and Show fires once more.
-        if (_iWarriorsValues[_iValue] < 0)
+        // A warrior already unlocked (0 or below, as IsWarriorUnlocked reads it) is skipped, so its
+        // pop-up shows only once.
+        if (_iWarriorsValues[_iValue] <= 0)
             return;
 
         // Example: a stored 5 with a count of 2 leaves 3; a further count of 3 reaches 0 and
