@@ -120,6 +120,7 @@ public class AppController : MonoBehaviour
 
 		public void playcard()
 	{
+		setScene(eScene._eMiniGameMenu);
 		_sceneMenu.Hide(true);
 		_scenePexesso.Show();
 		_scenePexesso.Play();
@@ -695,9 +696,11 @@ public class AppController : MonoBehaviour
 
         _scrHorizontController.DeactivateHorizont();
         _sceneGame.gameObject.SetActive(true);
-        _sceneGame.PlayLevel("levelClassic", true, false);
         TmpData._iLevelId = 99999;
-        setScene(eScene._eGame);
+        TmpData._sPath = "levelClassic";
+        TmpData._bClassic = true;
+        _sceneGame.PlayLevel("levelClassic", true, false);
+        setScene(eScene._eGoals);
 
         if (_bEnableMusic)
             playMusicWithFade(_music._acMusicGame);
@@ -725,6 +728,7 @@ public class AppController : MonoBehaviour
 
         _sceneGame.gameObject.SetActive(true);
         _sceneGame.RestartLevel();
+        setScene(eScene._eGoals);
     }
 
     public void backStep()

@@ -1357,7 +1357,12 @@ public class SceneGame : MonoBehaviour
         }
         else if(_eGameMode == eGameMode._eScore)
         {
-
+            if(_iScore >= _levelConfig._iMinScore)
+            {
+                _eGameState = eGameState._eOverWin;
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                return;
+            }
         }
         else if(_eGameMode == eGameMode._eScorePlusMax)
         {
