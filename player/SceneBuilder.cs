@@ -476,7 +476,8 @@ public static class SceneBuilder
     static GameObject TutorialTile()
     {
         var t = Go("TutorialTile", null);
-        t.AddComponent<Animation>();
+        // Its show clip grows the blocking tile from the zero scale TutorialController gives it.
+        t.AddComponent<Animation>().clip = new AnimationClip { name = "TutorialTileShow", localScale = Vector3.one };
         t.AddComponent<BoxCollider>().size = new Vector3(tileW, tileH, 0.5f);
         Engine.MarkPrefab(t);
         return t;

@@ -73,8 +73,10 @@ public class TutorialTests
         int[,] types = Types(shell);
         Assert.All(open, cell => Assert.Equal(types[open[0].col, open[0].row], types[cell.col, cell.row]));
 
-        // A tile outside the open cells is covered, and Escape is ignored.
-        string screen = shell.Do("tap 0 0", "key Escape", "wait 2", "key Escape");
+        // A pair of equal tiles outside the open cells is covered, and Escape is ignored.
+        var covered = Enumerable.Range(0, 4).SelectMany(c => Enumerable.Range(0, 5).Select(r => (col: c, row: r)))
+            .First(p => !open.Contains(p) && types[p.col, p.row] == types[p.col + 1, p.row]);
+        string screen = shell.Do("tap " + covered.col + " " + covered.row, "key Escape", "wait 2", "key Escape");
         Assert.Contains("== Game ==", screen);
         Assert.Equal(0, Marked(screen, "*"));
         Assert.Contains("Tap the group of equal warriors.", screen);

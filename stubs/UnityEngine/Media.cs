@@ -10,6 +10,8 @@ namespace UnityEngine
         public static float DefaultLength = 0.5f;
         float? _length;
         public float length { get => _length ?? DefaultLength; set => _length = value; }
+        // Host: the scale the clip's art leaves its object at, set when it is played; null when it moves nothing.
+        public Vector3? localScale;
     }
 
     public class AudioClip : Object
@@ -32,9 +34,7 @@ namespace UnityEngine
         public bool Play()
         {
             if (clip is null) return false;
-            playing = clip;
-            endTime = Time.time + clip.length;
-            return true;
+            return Start(clip);
         }
 
         // A name that is not the clip's plays a blank clip of that name.
@@ -43,10 +43,16 @@ namespace UnityEngine
             if (clip is null || clip.name != name)
             {
                 if (!named.TryGetValue(name, out AnimationClip c)) named[name] = c = new AnimationClip { name = name };
-                playing = c;
+                return Start(c);
             }
-            else playing = clip;
-            endTime = Time.time + playing.length;
+            return Start(clip);
+        }
+
+        bool Start(AnimationClip c)
+        {
+            playing = c;
+            endTime = Time.time + c.length;
+            if (c.localScale.HasValue) transform.localScale = c.localScale.Value;
             return true;
         }
 
