@@ -8,14 +8,6 @@ using Xunit;
 /// <summary>Jobs 19-21: the editor export to the log, the scene helpers and low-end devices.</summary>
 public class ExtrasTests
 {
-    static string TutorialDone()
-    {
-        string path = Harness.NewPrefs();
-        PlayerPrefs.FilePath = path;
-        Data.SaveTutorial();
-        return path;
-    }
-
     static T Of<T>(string objectName) where T : Component =>
         Engine.LiveObjects.First(o => o.name == objectName).GetComponent<T>();
 
@@ -47,7 +39,7 @@ public class ExtrasTests
     [Fact]
     public void TheHorizonHidesDuringPlayAndTheCreditsTestersAnimate()
     {
-        Shell shell = Harness.Start(TutorialDone());
+        Shell shell = Harness.Start(Harness.Progress());
         GameObject horizon = shell.App._goHorizont;
         Assert.True(horizon.activeSelf);
         shell.Do("click Play", "click Classic");
@@ -100,7 +92,7 @@ public class ExtrasTests
     [Fact]
     public void LittleGraphicsMemoryGivesLowEndTilesCardsAndSpriteCollections()
     {
-        Shell shell = Harness.Start(TutorialDone(), graphicsMemory: 128);
+        Shell shell = Harness.Start(Harness.Progress(), graphicsMemory: 128);
         Assert.Contains("low-end device", shell.Do("look"));
         var achievement = shell.App._goAchievementUnlocked.GetComponent<AtchievementsController>()._components;
         Assert.Same(achievement._tk2dCollectionDataLowend, achievement._goWarrior.GetComponent<tk2dSprite>().Collection);
@@ -116,7 +108,7 @@ public class ExtrasTests
     {
         Assert.True(Harness.Start(graphicsMemory: 1024, device: "HTC Desire X").App.IsLowendDevice());
 
-        Shell shell = Harness.Start(TutorialDone(), graphicsMemory: 129, device: "HTC Desire");
+        Shell shell = Harness.Start(Harness.Progress(), graphicsMemory: 129, device: "HTC Desire");
         Assert.DoesNotContain("low-end", shell.Do("click Play", "click Classic", "click GoalWindow"));
         var achievement = shell.App._goAchievementUnlocked.GetComponent<AtchievementsController>()._components;
         Assert.Same(achievement._tk2dCollectionData, achievement._goWarrior.GetComponent<tk2dSprite>().Collection);

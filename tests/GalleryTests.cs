@@ -12,10 +12,7 @@ public class GalleryTests
     // Saved progress with the tutorial done; warrior counts (index → remaining), warriors' reveals seen, a saved classic board.
     static string Prefs(Dictionary<int, int> warriors = null, bool firstCharacterSeen = false, bool board = false)
     {
-        string path = Harness.NewPrefs();
-        PlayerPrefs.FilePath = path;
-        Data.SaveTutorial();
-        Data.setAchievementData();
+        string path = Harness.Progress();
         foreach (var w in warriors ?? new Dictionary<int, int>()) PlayerPrefs.SetInt(Data._WARRIOR_ACHVIEVEMENT + w.Key, w.Value);
         if (firstCharacterSeen) Data.SaveFirstCharacter();
         if (board) Data.SaveLevel("/levels1", Board.Replace(" ", ""));

@@ -30,6 +30,16 @@ public static class Harness
         return path;
     }
 
+    /// <summary>New saved progress with the tutorial done and the warriors' starting counts; PlayerPrefs points at it.</summary>
+    public static string Progress()
+    {
+        string path = NewPrefs();
+        PlayerPrefs.FilePath = path;
+        Data.SaveTutorial();
+        Data.setAchievementData();
+        return path;
+    }
+
     /// <summary>Runs the typed commands one by one and returns the last screen.</summary>
     public static string Do(this Shell shell, params string[] commands)
     {

@@ -8,10 +8,7 @@ public class LevelsTests
     /// <summary>Saved progress with the tutorial done, story mode open (warrior 7) and the given story scores.</summary>
     static string Progress(params (int level, int score)[] scores)
     {
-        string path = Harness.NewPrefs();
-        PlayerPrefs.FilePath = path;
-        Data.SaveTutorial();
-        Data.setAchievementData();
+        string path = Harness.Progress();
         PlayerPrefs.SetInt(Data._WARRIOR_ACHVIEVEMENT + 6, 0);
         foreach (var (level, score) in scores) Data.SaveLevelScore(Data._LEVEL_STORY_SCORE + level, score);
         return path;

@@ -8,10 +8,7 @@ public class MenuTests
     /// <summary>Saved progress with the tutorial done; story mode open when asked.</summary>
     static string Progress(bool storyOpen = false, bool allWarriors = false)
     {
-        string path = Harness.NewPrefs();
-        PlayerPrefs.FilePath = path;
-        Data.SaveTutorial();
-        Data.setAchievementData();
+        string path = Harness.Progress();
         for (int i = 0; i < 13; i++)
         {
             if (allWarriors || (storyOpen && i == 6)) PlayerPrefs.SetInt(Data._WARRIOR_ACHVIEVEMENT + i, 0);

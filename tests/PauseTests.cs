@@ -8,9 +8,7 @@ public class PauseTests
     // Saved progress with the tutorial done (and, for story levels, warrior 7 and the given level open).
     static string Prefs(int storyLevel = 0)
     {
-        string path = Harness.NewPrefs();
-        PlayerPrefs.FilePath = path;
-        Data.SaveTutorial();
+        string path = Harness.Progress();
         if (storyLevel > 0)
         {
             PlayerPrefs.SetInt(Data._WARRIOR_ACHVIEVEMENT + 6, 0);

@@ -9,10 +9,7 @@ public static class Play
     /// <summary>Saved progress with the tutorial done, story mode open (warrior 7 won) and the given story levels unlocked.</summary>
     public static string Prefs(params int[] levels)
     {
-        string path = Harness.NewPrefs();
-        PlayerPrefs.FilePath = path;
-        Data.SaveTutorial();
-        Data.setAchievementData();
+        string path = Harness.Progress();
         PlayerPrefs.SetInt(Data._WARRIOR_ACHVIEVEMENT + 6, 0);
         Data.SaveFirstCharacter();
         foreach (int level in levels) Data.SaveLevelScore(Data._LEVEL_STORY_SCORE + level, 1);
