@@ -559,10 +559,8 @@ public class Shell
 
     // ---- helpers ----
 
-    static readonly FieldInfo componentsField = typeof(GameObject).GetField("components", BindingFlags.Instance | BindingFlags.NonPublic);
-
     // The components an object has (no lookup adds one, unlike GetComponent of an engine component).
-    static IEnumerable<Component> Components(GameObject go) => ((IEnumerable<Component>)componentsField.GetValue(go)).ToList();
+    static IEnumerable<Component> Components(GameObject go) => go.components.ToList();
 
     static T Comp<T>(GameObject go) where T : Component => Components(go).OfType<T>().FirstOrDefault(c => c != null);
 
