@@ -1,4 +1,4 @@
-// Stands in for the Unity player loop: the scene, script life cycle, frames, coroutines and Destroy (host side: see HOST-API).
+// Stands in for the Unity player loop: the scene, script life cycle, frames, coroutines and Destroy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
