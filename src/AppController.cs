@@ -776,10 +776,10 @@ public class AppController : MonoBehaviour
     {
         _sceneGame.free();
         _scrHorizontController.ActivateHorizont();
-	    // When a new achievement is pending and the first character has not been shown yet, the
-	    // player is sent to the gallery on that unlocked character instead of the menu; this
-	    // happens only once, because the flag is saved.
-	    if (getAchievementController().isNewNotification() && !_bWasFirstCharacter)
+	    // When a new achievement is pending, its character was unlocked in this run (its id is not
+	    // saved) and the first character has not been shown yet, the player is sent to the gallery
+	    // on that unlocked character instead of the menu; this happens only once, because the flag is saved.
+	    if (getAchievementController().isNewNotification() && TmpData._iUblockedCharID > 0 && !_bWasFirstCharacter)
 	    {
 		    Data.SaveFirstCharacter();
 		    _bWasFirstCharacter = true;

@@ -52,6 +52,19 @@ public class GalleryTests
     }
 
     [Fact]
+    public void AWarriorUnlockedInAnEarlierRunLeavesHomeOnTheGameModeScreen()
+    {
+        string prefs = Prefs(Unlocked(1));
+        Data.SaveAchievement(Data._WARRIOR_NEW);                            // the notification is pending, its warrior's id is not saved
+        Shell shell = Harness.Start(prefs);
+        shell.Do("click Play", "click Classic", "click GoalWindow", "click Pause", "click Home",
+            "click Classic", "click No", "click GoalWindow", "click Pause");
+        string screen = shell.Do("click Home");
+        Assert.Contains("== GameMode ==", screen);
+        Assert.Contains("Gallery(!)", screen);
+    }
+
+    [Fact]
     public void WarriorSevenUnlocksTheStoryLevels()
     {
         Shell shell = Harness.Start(Prefs(board: true));
