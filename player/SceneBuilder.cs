@@ -233,14 +233,16 @@ public static class SceneBuilder
         var p = Go("SceneQuickView", root);
         var best = Button<ButtonNavigate>("BestWarrior", p, "ShowMyBestWarrior");
         best.GetComponent<BoxCollider>().enabled = false;   // hidden until a classic level has a best warrior
+        var bestWindow = Hidden(Go("BestWarriorWindow", p));
         p.AddComponent<SceneQuickView>()._components = new QuicViewComponents
         {
             _goTitle = Go("Title", p),
             _goBtnPlay = Button<ButtonNavigate>("Play", p, "clickBtnPlayLevel"),
             _goBtnBack = Button<ButtonNavigate>("Back", p, "hideQuickView"),
             _goBtnBest = best,
-            _goCharacter = Mini("BestWarriorCharacter", p),
-            _goWindowMaxWarrior = Hidden(Go("BestWarriorWindow", p)),
+            _goCharacter = Mini("BestWarriorCharacter", bestWindow),
+            _goWindowMaxWarrior = bestWindow,
+            _goMaxValTitle = Go("MaxValTitle", bestWindow), _goMaxValDesc = Go("MaxValDesc", bestWindow),
             _goMedal = Go("Medal", p),
         };
         return p;
@@ -252,7 +254,7 @@ public static class SceneBuilder
         var scene = p.AddComponent<SceneGame>();
         var game = p.AddComponent<Game>();
         var goals = p.AddComponent<GoalController>();
-        p.AddComponent<BackInTime>();
+        p.AddComponent<BackInTime>()._goPS = Go("BackInTime", p);
         p.AddComponent<AudioSource>();
 
         // The board: tiles live under "Tiles", whose parent "Board" (at the origin) takes the level's scale.
@@ -444,7 +446,9 @@ public static class SceneBuilder
         t.AddComponent<AudioSource>();
         t.AddComponent<BoxCollider>().size = new Vector3(tileW * 0.95f, tileH * 0.95f, 0.5f);
         var tile = t.AddComponent<GameTile>();
-        t.AddComponent<ParticleController>();
+        var effects = t.AddComponent<ParticleController>();
+        effects._goPSWarrior = Go("Warrior", t);
+        effects._goPSStars = Go("Stars", t);
         tile._cOutlineColors = Colors(1f);
         tile._cFntColor = Colors(0.5f);
         tile._animClips = new AnimationTile

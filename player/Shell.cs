@@ -19,12 +19,17 @@ public class Shell
 
     bool ended;
     int errorsSeen;
+    readonly CameraWatch cameraWatch;
 
     public const string Help =
         "commands: click <button>|<panel>/<button>, tap <col> <row> (board), tap <card> (memory game), key <KeyCode>, " +
         "swipe left|right, wait <seconds>, pause, resume, send <AppController method>, set <object> <field> <value>, look, help, quit";
 
-    Shell(AppController app) { App = app; }
+    Shell(AppController app)
+    {
+        App = app;
+        cameraWatch = app._goMainCamera.AddComponent<CameraWatch>();
+    }
 
     /// <summary>Builds the scene (as the program does), then runs the intro until the menu shows.</summary>
     public static Shell Start()
@@ -75,6 +80,7 @@ public class Shell
         if (words.Length == 0) return "";
         string message = null;
         bool show = false;
+        cameraWatch._bShook = false;
         string log = Capture(() =>
         {
             try { message = Run(words, out show); }
@@ -370,6 +376,7 @@ public class Shell
 
         var texts = Texts();
         if (texts.Count > 0) s.AppendLine("texts: " + string.Join(" | ", texts));
+        s.AppendLine(SceneLine());
 
         if (scenes._sceneView.activeInHierarchy) s.Append(MiniBoard(view));
         if (scenes._sceneGame.activeInHierarchy) s.Append(Board());
@@ -395,12 +402,39 @@ public class Shell
             if (text == null || string.IsNullOrWhiteSpace(text.Text) || !go.activeInHierarchy) continue;
             if (Under(go, tutorial) && !App.isTutorial()) continue;                           // hidden by its hide clip
             if (Under(go, unlock) && !Comp<Animation>(unlock).isPlaying) continue;            // shown while its clip plays
+            if (ScaledAway(go)) continue;
             bool ownLine = false;
             for (Transform t = go.transform; t != null && !ownLine; t = t.parent)
                 ownLine = t.GetComponent<GameTile>() != null || t.GetComponent<PexesoGameCard>() != null || t.GetComponent<ButtonLevel>() != null;
             if (!ownLine) list.Add(text.Text.Replace("\n", " / ").Trim());
         }
         return list;
+    }
+
+    // What is drawn beside the panels, read from the objects that draw it.
+    string SceneLine()
+    {
+        var items = new List<string> { "horizon " + (App._goHorizont.activeInHierarchy ? "shown" : "hidden") };
+        if (cameraWatch._bShook) items.Add("camera shook");
+        var live = Engine.LiveObjects.Where(o => o.activeInHierarchy).ToList();
+        var particles = live.Where(o => Comp<ParticleSystem>(o)?.isPlaying == true).Select(o => o.name).Distinct().ToList();
+        if (particles.Count > 0) items.Add("particles: " + string.Join(", ", particles));
+        foreach (GameObject go in live.Where(o => Comp<FocusController>(o) != null))
+            items.Add(string.Format(CultureInfo.InvariantCulture, "focus ({0:0.0}, {1:0.0})", go.transform.position.x, go.transform.position.y));
+        foreach (SkeletonAnimation skeleton in live.Where(o => Comp<TestSript>(o) != null).Select(o => Comp<SkeletonAnimation>(o)).Where(a => a != null))
+            items.Add("skeleton \"" + skeleton.AnimationName + "\"" + (skeleton.loop ? " loop" : ""));
+        var minis = live.Where(o => Comp<CharactersMiniAnimation>(o)?._bAnimatedButton == true && Comp<tk2dSprite>(o)?.CurrentSpriteName != null)
+            .Select(o => o.name + " " + Comp<tk2dSprite>(o).CurrentSpriteName).ToList();
+        if (minis.Count > 0) items.Add(string.Join(", ", minis));
+        return "scene: " + string.Join("; ", items);
+    }
+
+    // A text whose object or a parent is scaled to zero is not drawn.
+    static bool ScaledAway(GameObject go)
+    {
+        for (Transform t = go.transform; t != null; t = t.parent)
+            if (t.localScale.x == 0f || t.localScale.y == 0f) return true;
+        return false;
     }
 
     string Board()
@@ -573,7 +607,7 @@ public class Shell
 
     static string Text(GameObject go) => go == null ? "" : Comp<EasyFontTextMesh>(go)?.Text ?? "";
 
-    static T Private<T>(object o, string field) =>
+    internal static T Private<T>(object o, string field) =>
         (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
 
     static string Capture(Action action)
@@ -613,5 +647,16 @@ public class Shell
             s.AppendLine("script error: " + lines[0].Trim() + (lines.Length > 1 ? " " + lines[1].Trim() : ""));
         }
         return s.ToString();
+    }
+}
+
+/// <summary>On the camera: notes a frame in which it stood away from where ShakeCamera.Init put it.</summary>
+public class CameraWatch : MonoBehaviour
+{
+    public bool _bShook;
+
+    void Update()
+    {
+        if (transform.localPosition != Shell.Private<Vector3>(GetComponent<ShakeCamera>(), "_v3StartPosition")) _bShook = true;
     }
 }

@@ -126,7 +126,9 @@ public class PlayTests
         int score = Play.Score(shell);
         string screen = shell.Do("wait 5");
         Assert.Equal(SceneGame.eGameState._eOverWin, Play.Scene(shell)._eGameState);
-        Assert.Contains("texts: YOU WIN! | BEST SCORE | " + score + " | " + score, screen);   // counted up to the score
+        Assert.Contains("texts: YOU WIN!\n", screen);                                       // a story level's score texts are scaled away
+        var over = shell.App._scenes._sceneGameOver.GetComponent<SceneGameOver>();
+        Assert.Equal(score.ToString(), Play.Field<EasyFontTextMesh>(over, "_fntActScore").Text);   // counted up to the score
         Assert.Contains("buttons: Restart  Next", screen);
         Assert.Equal(score, Data.LoadLevelScore(Data._LEVEL_STORY_SCORE + 2));
         Assert.Equal(1, Data.LoadLevelScore(Data._LEVEL_STORY_SCORE + 3));
