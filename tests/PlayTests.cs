@@ -129,6 +129,7 @@ public class PlayTests
         Assert.Contains("texts: YOU WIN!\n", screen);                                       // a story level's score texts are scaled away
         var over = shell.App._scenes._sceneGameOver.GetComponent<SceneGameOver>();
         Assert.Equal(score.ToString(), Play.Field<EasyFontTextMesh>(over, "_fntActScore").Text);   // counted up to the score
+        Assert.Equal(score.ToString(), Play.Field<EasyFontTextMesh>(over, "_fntBestScore").Text);  // and the best score is this one
         Assert.Contains("buttons: Restart  Next", screen);
         Assert.Equal(score, Data.LoadLevelScore(Data._LEVEL_STORY_SCORE + 2));
         Assert.Equal(1, Data.LoadLevelScore(Data._LEVEL_STORY_SCORE + 3));
