@@ -273,6 +273,8 @@ public static class SceneBuilder
 
         // The rules strip: the children and grandchildren SceneGame reaches by index.
         var ui = Go("GameUI", p);
+        // SceneGame zeroes the strip's scale until showGameBoard plays this clip, which shows it as its art does.
+        ui.AddComponent<Animation>().clip = new AnimationClip { name = "showUi", localScale = Vector3.one };
         var rulesTime = Go("RulesTime", ui);
         Go("CircleBack", rulesTime);
         Go("CircleFront", rulesTime);
