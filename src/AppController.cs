@@ -112,7 +112,7 @@ public class AppController : MonoBehaviour
     {
         udpateBackBtn();
 
-		if(Input.GetKeyDown(KeyCode.P))
+		if(_eScene == eScene._eGame && Input.GetKeyDown(KeyCode.P))
 		{
 			_sceneGame.WinThisFuckenLevel();
 		}
@@ -359,6 +359,7 @@ public class AppController : MonoBehaviour
 		TmpData._iLevelId = 1;
 		TmpData._sPath = "/levels1";
         TmpData._bClassic = true;
+        levelID = -1;
 		_sceneGameMode.hideWithDelay(0.1f, false, false);
         _scrHorizontController.DeactivateHorizont();
 		
@@ -495,7 +496,9 @@ public class AppController : MonoBehaviour
         if(levelID == 80)
         {
             yield return new WaitForSeconds(5f);
-            goToMenuFromGame();
+            // Only from the game-over screen: a restart or Escape in the wait has left it already.
+            if(_eScene == eScene._eGameOver)
+                goToMenuFromGame();
         }
     }
 
@@ -698,6 +701,7 @@ public class AppController : MonoBehaviour
         _sceneGame.gameObject.SetActive(true);
         TmpData._iLevelId = 99999;
         TmpData._sPath = "levelClassic";
+        levelID = -1;
         TmpData._bClassic = true;
         _sceneGame.PlayLevel("levelClassic", true, false);
         setScene(eScene._eGoals);
@@ -799,9 +803,8 @@ public class AppController : MonoBehaviour
 	    }
 	    else
 	    {
-		    // Any other exit resets the in-memory flag, but the saved value from
-		    // SaveFirstCharacter stays set.
-		    _bWasFirstCharacter = false;
+		    // Any other exit resets the in-memory flag to the saved value from SaveFirstCharacter.
+		    _bWasFirstCharacter = Data.LoadFirstCharacter();
 		    if (_eScene == eScene._eGamePause) {
 			    _sceneGamePause.Hide();
 		    }
@@ -1003,6 +1006,7 @@ public class AppController : MonoBehaviour
         TmpData._iLevelId = 1;
         TmpData._sPath = "/levels1";
         TmpData._bClassic = true;
+        levelID = -1;
         _sceneGame.PlayLevel(TmpData._sPath, TmpData._bClassic, false);
         setScene(eScene._eGoals);
     }

@@ -462,7 +462,7 @@ public class GameTile : MonoBehaviour
 				if(_game.isPossibleGamePos(_iIdX,_iIdY+1)){
 					break;
 				}else{
-					if(_game.isPossibleGamePos(_iX,_iIdY+1)){
+					if(_game.isPossibleGamePos(_iIdX,_iIdY+1)){
 						if(_game.getGameTiles()[_iIdX,_iIdY+1] != null){
 							if(_game.getGameTiles()[_iIdX,_iIdY+1].isEnable()){break;}
 						}

@@ -191,14 +191,13 @@ public class GoalController : MonoBehaviour
             else if (_eGameMode == eGameMode._eScorePlusMax)
             {
                 _fntInstruction.Size = _configTexts.getTextHeight(56);
-                // Unlike the plain score modes, no space is put between the phrase and the score,
-                // and a leading line break moves the text down.
-                _fntInstruction.Text = "\n" + _configTexts.getString(21) + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(17) + "\n" + _configTexts.getString(56);
+                // A leading line break moves the text down.
+                _fntInstruction.Text = "\n" + _configTexts.getString(21) + " " + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(17) + "\n" + _configTexts.getString(56);
             }
             else if (_eGameMode == eGameMode._eScorePlusMoves)
             {
                 _fntInstruction.Size = _configTexts.getTextHeight(57);
-                _fntInstruction.Text = "\n" + _configTexts.getString(21) + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(17) + "\n" + _configTexts.getString(57);
+                _fntInstruction.Text = "\n" + _configTexts.getString(21) + " " + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(17) + "\n" + _configTexts.getString(57);
             }else{
                 // Modes with no matching branch get a fixed size and literal text.
                 _fntInstruction.Size = 3;
@@ -267,8 +266,8 @@ public class GoalController : MonoBehaviour
                 _components._goRulesCollect.transform.position = _components._v3PosIconDefault.position;
             }else if (_eGameMode == eGameMode._eScore)
             {
-                _components._goRulesMoves.SetActive(true);
-                _components._goRulesMoves.transform.position = _components._v3PosIconDefault.position;
+                _components._goRulesScore.SetActive(true);
+                _components._goRulesScore.transform.position = _components._v3PosIconDefault.position;
             }else if (_eGameMode == eGameMode._eScorePlusMax)
             {
                 _components._goRulesMaxVale.SetActive(true);

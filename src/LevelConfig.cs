@@ -243,7 +243,7 @@ public class LevelConfig : MonoBehaviour {
 
 		    // For classic level 1, once the tutorial is no longer on first use, the level starts
 		    // with every tile cleared to 0.
-		    if ( TmpData._bClassic && TmpData._iLevelId == 1 && !_bFirstUse) {
+		    if ( i < _iGameObj.Length && TmpData._bClassic && TmpData._iLevelId == 1 && !_bFirstUse) {
 				_iGameObj[i] = 0;
 			}
 
@@ -470,6 +470,7 @@ public class LevelConfig : MonoBehaviour {
 
 		for ( int height = _iTOTAL_ROWS-1; height >= 0; height-- ) {
 			for ( int width = _confGame._iStartValue; width < _iTOTAL_COLS; width++ ) {
+				createStaticBlockGameWorldObject( width, height, _iWorld[_iStaticWorldIdx], _iStaticWorldIdx );
 				_iStaticWorldIdx++;
 			}
 		}
@@ -491,6 +492,7 @@ public class LevelConfig : MonoBehaviour {
 
 		for ( int height = _iTOTAL_ROWS - 1; height >= 0; height-- ) {
 			for ( int width = _confGame._iStartValue; width < _iTOTAL_COLS; width++ ) {
+				createStaticBlockGameWorldObject( width, height, _iWorld[_iStaticWorldIdx], _iStaticWorldIdx );
 				_iStaticWorldIdx++;
 			}
 		}
@@ -679,7 +681,7 @@ public class LevelConfig : MonoBehaviour {
         // Positive world values keep their type. Zero or negative values get a random type from 0
         // to 3, since Random.Range's int maximum is exclusive.
         if ( _iType > 0 ) {
-	        _tk2dBatchedSprite.spriteId = ( _tk2dSpriteCollection.GetSpriteIdByName( "stvorce/" + _iWarrior[_iPosition] ));
+	        _tk2dBatchedSprite.spriteId = ( _tk2dSpriteCollection.GetSpriteIdByName( "stvorce/" + _iType ));
 	        _iWarrior[_iPosition] = _iType;
 	    }
         else {
@@ -705,9 +707,9 @@ public class LevelConfig : MonoBehaviour {
 	    else {
 	    }
 
-	    _tk2dStaticBatcher.batchedSprites[_iPosition] = _tk2dBatchedSprite;
+	    _tk2dStaticBlocksBatcher.batchedSprites[_iPosition] = _tk2dBatchedSprite;
 
-	    _tk2dStaticBatcher.batchedSprites[_iPosition].position = _v3Position;
+	    _tk2dStaticBlocksBatcher.batchedSprites[_iPosition].position = _v3Position;
 
 	}
 

@@ -348,8 +348,7 @@ public class PexesoGame : MonoBehaviour
         {
             return;
         }
-        // The two cards are compared with GetType, which gives the C# class of each object and not
-        // the card type set in ActivateCard.
+        // PexesoGameCard.GetType hides object.GetType and gives the card type set in ActivateCard.
         if (_scrTmpSelectedFirst.GetType() == _scrTmpSelectedSecond.GetType())
         {
             acceptCards();

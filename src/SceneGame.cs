@@ -739,7 +739,7 @@ public class SceneGame : MonoBehaviour
         // Takes the first three slots with a positive count. A slot's index becomes the collector
         // type, and its value becomes the count still needed. Unfilled targets stay as type 0 with
         // count 0.
-        for (int i = 0; i < _iCollectorsIds.Length - 1; i++)
+        for (int i = 0; i < _iCollectorsIds.Length; i++)
         {
             if( j > 2)
             {
@@ -1294,7 +1294,8 @@ public class SceneGame : MonoBehaviour
         }
         else if(_eGameMode == eGameMode._eMaxPlusMoves)
         {
-            if(_iMoves > 0)
+            // A goal warrior made on the last move still wins.
+            if(_iMoves > 0 || _game._iMaxTileValue >= _levelConfig._iGoalValue)
             {
                 if(_game._iMaxTileValue >= _levelConfig._iGoalValue )
                 {

@@ -92,8 +92,8 @@ public class TutorialController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Each call moves the tutorial on from the current step: 1 goes to 2, 2 to 3, 3 restarts step
-	/// 1, and 4 tears the tutorial down.
+	/// Each call moves the tutorial on from the current step: 1 goes to 2, 2 to 3, 3 to 4, and 4
+	/// tears the tutorial down.
 	/// </summary>
 	public void SetTutorialStep(){
 		if(_iActualStep == 1){
@@ -101,7 +101,7 @@ public class TutorialController : MonoBehaviour
 		}else if(_iActualStep == 2){
 			setThirdStep();
 		}else if(_iActualStep == 3){
-			StartCoroutine(setFirstStep());
+			setFourthStep();
 		}else if(_iActualStep == 4){
 			DestroyTutorial();
 		}
@@ -170,8 +170,8 @@ public class TutorialController : MonoBehaviour
         {
             for (int _iIdx = 0; _iIdx < _configLevel._iTOTAL_COLS; _iIdx++)
             {
-                // The overlay tiles are destroyed here, so this step leaves the whole board open
-                // to input.
+                // The overlay tiles are destroyed here; input stays off until the back step, whose
+                // DestroyTutorial opens the whole board.
                 Destroy(_goTutorialTiles[_iIdx, _iIdy]);
             }
         }

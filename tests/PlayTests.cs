@@ -222,6 +222,31 @@ public class PlayTests
     }
 
     [Fact]
+    public void AGoalWarriorMadeOnTheLastMoveWins()
+    {
+        Shell shell = Play.StartLevel(8);
+        int merges = Play.PlayToEnd(shell);                                                  // the merges that make the goal warrior
+        shell = Play.StartLevel(8);
+        typeof(SceneGame).GetField("_iMoves", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(Play.Scene(shell), merges);
+        Play.PlayToEnd(shell);
+        Assert.Equal(0, Play.Moves(shell));
+        Assert.Equal(SceneGame.eGameState._eOverWin, Play.Scene(shell)._eGameState);
+    }
+
+    [Fact]
+    public void LevelEightyReturnsByItselfOnlyFromItsOwnGameOver()
+    {
+        Shell shell = Play.StartLevel(80);
+        Assert.Contains("== Levels ==", shell.Do("key P", "wait 12"));                       // the last level leads back by itself
+
+        shell.Do("click 5.Stage/16.Level", "click Play", "click GoalWindow", "key P", "wait 6", "key Escape");
+        Assert.Contains("== Goals ==", shell.Do("click 5.Stage/16.Level", "click Play", "wait 6"));    // left in the wait: the new game stays
+
+        shell.Do("click GoalWindow", "click Pause", "click Home", "wait 1", "key Escape", "click Classic", "click GoalWindow", "key P");
+        Assert.Contains("== GameOver ==", shell.Do("wait 10"));                              // a classic game after it stays on its game over
+    }
+
+    [Fact]
     public void EndlessPlayStartsTheClassicBoardFromGameMode()
     {
         Shell shell = Harness.Start(Play.Prefs());
