@@ -329,6 +329,8 @@ public class ButtonLevel : MonoBehaviour
 			}else{
 				_gameObjects._goStar1.SetActive(false);
 			}
+			_gameObjects._goStar2.SetActive(_iEarnedStars >= 2);
+			_gameObjects._goStar3.SetActive(_iEarnedStars == 3);
 		}
 	}
 

@@ -67,6 +67,13 @@ public class LevelsTests
         Shell shell = Harness.Start(Progress((2, MinScore(2) - 1), (3, MinScore(3))));
         shell.Do("click Play");
         Assert.Contains("1.Stage: 1 2 3* 4# ", shell.Do("click Story"));
+        // Level 4 is won with top marks after it was shown locked: all three stars show; level 3 has one.
+        Data.SaveLevelScore(Data._LEVEL_STORY_SCORE + 4, 100000);
+        shell.Do("click Back", "click Story");
+        Transform stage = GameObject.Find("1.Stage").transform;
+        BtnLevelGameObjects won = stage.GetChild(3).GetComponent<ButtonLevel>()._gameObjects, one = stage.GetChild(2).GetComponent<ButtonLevel>()._gameObjects;
+        Assert.True(won._goStar1.activeSelf && won._goStar2.activeSelf && won._goStar3.activeSelf);
+        Assert.True(one._goStar1.activeSelf && !one._goStar2.activeSelf && !one._goStar3.activeSelf);
     }
 
     [Fact]
