@@ -68,6 +68,7 @@ public class SceneLevels : MonoBehaviour
 	{		
 		// Activation comes first because animations do not play on an inactive GameObject.
 		Activate();
+		_bDeactivate = false;
 		ReloadContent();
 		_scrBtnBack.Show();
 		_animationWindow.Play("levelsShow");

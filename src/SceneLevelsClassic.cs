@@ -74,6 +74,7 @@ public class SceneLevelsClassic : MonoBehaviour
 	{		
 		// Must be active before the animations below can play.
 		Activate();
+		_bDeactivate = false;
 		_scrBtnBack.Show();
 		ReloadContent();
 		_animationWindow.Play("levelsShow");

@@ -59,6 +59,17 @@ public class LevelsTests
         Assert.Contains("Win the previous level to unlock this one.", screen);
         Assert.False(shell.App._scenes._sceneView.activeSelf);
         Assert.Contains("== QuickView ==", shell.Do("wait 3", "click 1.Stage/1.Level"));
+        // A quick Back, while the list's hide clip still plays, leaves the list open.
+        shell.SettleSeconds = 0.1f;
+        shell.Do("click Back", "wait 0.5", "click 1.Stage/1.Level", "wait 0.15", "click Back", "wait 1");
+        Assert.True(shell.App._scenes._sceneLevels.activeSelf);
+        SceneLevelsClassic classic = shell.App._scenes._sceneLevelsClassic.GetComponent<SceneLevelsClassic>();
+        classic.Show();
+        shell.Do("wait 1");
+        classic.Hide();
+        classic.Show();
+        shell.Do("wait 1");
+        Assert.True(classic.gameObject.activeSelf);
     }
 
     [Fact]
