@@ -350,9 +350,9 @@ public class TextConfig : MonoBehaviour
 			string[] _sTmpStrings = _sTmpString.Split(new char[] {'~'});
 			if(_sTmpStrings.Length > 1)
 			{
-				// TryParse uses the current culture, so a decimal point may not parse under
-				// locales that write a comma.
-				float.TryParse(_sTmpStrings[1].ToString() , out _fReturnValue);
+				// The sizes are written with a decimal point, so they are read with the invariant
+				// culture, whatever the device's locale.
+				float.TryParse(_sTmpStrings[1].ToString() , System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _fReturnValue);
 			}
 		}
 		return _fReturnValue;

@@ -56,6 +56,11 @@ public class DataTests
         string screen = shell.Do("click Options");
         Assert.Contains("texts: OPTIONS | MUSIC | SOUNDS | INSTRUCTIONS | CREDITS", screen);
         Assert.Equal("Lira the Ranger", texts.getString(TextConfig._TEXT_WARRIOR_7));
+        // A size such as "~1.6" reads the same on a device whose locale writes a decimal comma.
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { Assert.Equal(1.6f, texts.getTextHeight(3)); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
