@@ -403,8 +403,8 @@ public class SceneIntro : MonoBehaviour {
 		}
 		else if(_eIntroState == eStateIntro._eWarrior_1_Number)
 		{
-			//if the character is still playing the animation, then do nothing
-			if(IsPlaying(_animCharacter,_components._animCharacterNumber.name))
+			//if the number is still playing the animation, then do nothing
+			if(IsPlaying(_animNumber,_components._animCharacterNumber.name))
 				return;
 			
 			//set the next state name
@@ -453,8 +453,8 @@ public class SceneIntro : MonoBehaviour {
 		}
 		else if(_eIntroState == eStateIntro._eWarrior_2_Number)
 		{
-			//if the character is still playing the animation, then do nothing
-			if(IsPlaying(_animCharacter,_components._animCharacterNumber.name))
+			//if the number is still playing the animation, then do nothing
+			if(IsPlaying(_animNumber,_components._animCharacterNumber.name))
 				return;
 			
 			//set the next state name
@@ -503,8 +503,8 @@ public class SceneIntro : MonoBehaviour {
 		}
 		else if(_eIntroState == eStateIntro._eWarrior_3_Number)
 		{
-			//if the character is still playing the animation, then do nothing
-			if(IsPlaying(_animCharacter,_components._animCharacterNumber.name))
+			//if the number is still playing the animation, then do nothing
+			if(IsPlaying(_animNumber,_components._animCharacterNumber.name))
 				return;
 			
 			//set the next state name
@@ -553,8 +553,8 @@ public class SceneIntro : MonoBehaviour {
 		}
 		else if(_eIntroState == eStateIntro._eWarrior_4_Number)
 		{
-			//if the character is still playing the animation, then do nothing
-			if(IsPlaying(_animCharacter,_components._animCharacterNumber.name))
+			//if the number is still playing the animation, then do nothing
+			if(IsPlaying(_animNumber,_components._animCharacterNumber.name))
 				return;
 			
 			//set the next state name
@@ -603,8 +603,8 @@ public class SceneIntro : MonoBehaviour {
 		}
 		else if(_eIntroState == eStateIntro._eWarrior_5_Number)
 		{
-			//if the character is still playing the animation, then do nothing
-			if(IsPlaying(_animCharacter,_components._animCharacterNumber.name))
+			//if the number is still playing the animation, then do nothing
+			if(IsPlaying(_animNumber,_components._animCharacterNumber.name))
 				return;
 			
 			//set the next state name
@@ -653,8 +653,8 @@ public class SceneIntro : MonoBehaviour {
 		}
 		else if(_eIntroState == eStateIntro._eWarrior_6_Number)
 		{
-			//if the character is still playing the animation, then do nothing
-			if(IsPlaying(_animCharacter,_components._animCharacterNumber.name))
+			//if the number is still playing the animation, then do nothing
+			if(IsPlaying(_animNumber,_components._animCharacterNumber.name))
 				return;
 			
 			//set the next state name
@@ -703,8 +703,8 @@ public class SceneIntro : MonoBehaviour {
 		}
 		else if(_eIntroState == eStateIntro._eWarrior_7_Number)
 		{
-			//if the character is still playing the animation, then do nothing
-			if(IsPlaying(_animCharacter,_components._animCharacterNumber.name))
+			//if the number is still playing the animation, then do nothing
+			if(IsPlaying(_animNumber,_components._animCharacterNumber.name))
 				return;
 			
 			//set the next state name
@@ -753,8 +753,8 @@ public class SceneIntro : MonoBehaviour {
 		}
 		else if(_eIntroState == eStateIntro._eWarrior_8_Number)
 		{
-			//if the character is still playing the animation, then do nothing
-			if(IsPlaying(_animCharacter,_components._animCharacterNumber.name))
+			//if the number is still playing the animation, then do nothing
+			if(IsPlaying(_animNumber,_components._animCharacterNumber.name))
 				return;
 			
 			//set the next state name
@@ -803,8 +803,8 @@ public class SceneIntro : MonoBehaviour {
 		}
 		else if(_eIntroState == eStateIntro._eWarrior_9_Number)
 		{
-			//if the character is still playing the animation, then do nothing
-			if(IsPlaying(_animCharacter,_components._animCharacterNumber.name))
+			//if the number is still playing the animation, then do nothing
+			if(IsPlaying(_animNumber,_components._animCharacterNumber.name))
 				return;
 			
 			//set the next state name
@@ -853,8 +853,8 @@ public class SceneIntro : MonoBehaviour {
 		}
 		else if(_eIntroState == eStateIntro._eWarrior_10_Number)
 		{
-			//if the character is still playing the animation, then do nothing
-			if(IsPlaying(_animCharacter,_components._animCharacterNumber.name))
+			//if the number is still playing the animation, then do nothing
+			if(IsPlaying(_animNumber,_components._animCharacterNumber.name))
 				return;
 			
 			//set the next state name
@@ -903,8 +903,8 @@ public class SceneIntro : MonoBehaviour {
 		}
 		else if(_eIntroState == eStateIntro._eWarrior_11_Number)
 		{
-			//if the character is still playing the animation, then do nothing
-			if(IsPlaying(_animCharacter,_components._animCharacterNumber.name))
+			//if the number is still playing the animation, then do nothing
+			if(IsPlaying(_animNumber,_components._animCharacterNumber.name))
 				return;
 			
 			//set the next state name
@@ -953,8 +953,8 @@ public class SceneIntro : MonoBehaviour {
 		}
 		else if(_eIntroState == eStateIntro._eWarrior_12_Number)
 		{
-			//if the character is still playing the animation, then do nothing
-			if(IsPlaying(_animCharacter,_components._animCharacterNumber.name))
+			//if the number is still playing the animation, then do nothing
+			if(IsPlaying(_animNumber,_components._animCharacterNumber.name))
 				return;
 			
 			//set the next state name
@@ -1003,8 +1003,8 @@ public class SceneIntro : MonoBehaviour {
 		}
 		else if(_eIntroState == eStateIntro._eWarrior_13_Number)
 		{
-			//if the character is still playing the animation, then do nothing
-			if(IsPlaying(_animCharacter,_components._animCharacterNumber.name))
+			//if the number is still playing the animation, then do nothing
+			if(IsPlaying(_animNumber,_components._animCharacterNumber.name))
 				return;
 			
 			//set the next state name

@@ -31,6 +31,14 @@ public class MenuTests
         Assert.False(shell.App._scenes._sceneIntro.activeSelf);
         Assert.Equal(new[] { "SceneMenu" }, shell.App._scenes.GetType().GetFields()
             .Select(f => f.GetValue(shell.App._scenes) as GameObject).Where(p => p != null && p.activeSelf).Select(p => p.name));
+
+        // A warrior's name waits for the number clip, which plays on the number object.
+        SceneIntro scene = shell.App._scenes._sceneIntro.GetComponent<SceneIntro>();
+        scene.gameObject.SetActive(true);
+        scene._eIntroState = SceneIntro.eStateIntro._eWarrior_5_Number;
+        scene.PlayAnimation(scene._components._goNumber.GetComponent<Animation>(), scene._components._animCharacterNumber);
+        Engine.Frame();
+        Assert.Equal(SceneIntro.eStateIntro._eWarrior_5_Number, scene._eIntroState);
     }
 
     [Fact]
