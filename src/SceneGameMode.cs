@@ -150,7 +150,7 @@ public class SceneGameMode : MonoBehaviour
 			_animationLogo.Play("hideLogo");
 	}
 	
-	public void showWithDelay (float _fDelay, bool _bLogo) { StartCoroutine(WaitForShow(_fDelay, _bLogo)); }
+	public void showWithDelay (float _fDelay, bool _bLogo) { Activate(); StartCoroutine(WaitForShow(_fDelay, _bLogo)); }
 	/// <summary>
 	/// Buttons start hiding at once and the object is deactivated after the delay, so their hide
 	/// animations have time to play.

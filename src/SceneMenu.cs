@@ -74,6 +74,8 @@ public class SceneMenu : MonoBehaviour
 	}
 	public void showWithDelay(float _fDelay,bool _bLogo)
 	{
+		// Activated first, since a coroutine cannot be started on an inactive GameObject.
+		Activate();
 		StartCoroutine(WaitForShow(_fDelay,_bLogo));
 	}
 	public void hideWithDelay(float _fDelay,bool _bLogo)

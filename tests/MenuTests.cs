@@ -51,6 +51,16 @@ public class MenuTests
         Assert.Contains("== Menu ==", shell.Do("click Back"));
         Assert.False(shell.Ended);
         Assert.Contains("buttons: Story(locked)  Classic  Gallery  Options", shell.Do("click Play"));
+        // showWithDelay brings back a screen that a hide has switched off.
+        SceneMenu menu = shell.App._scenes._sceneMenu.GetComponent<SceneMenu>();
+        SceneGameMode mode = shell.App._scenes._sceneGameMode.GetComponent<SceneGameMode>();
+        menu.showWithDelay(0.1f, false);
+        mode.hideWithDelay(0.1f, false);
+        shell.Do("wait 0.5");
+        mode.showWithDelay(0.1f, false);
+        shell.Do("wait 0.5");
+        Assert.True(menu._gameObjects._goBtnPlay.GetComponent<ButtonNavigate>().IsShowed());
+        Assert.True(mode._components._goBtnClassic.activeInHierarchy && mode._components._goBtnClassic.GetComponent<ButtonNavigate>().IsShowed());
 
         shell = Harness.Start(Progress());
         shell.Do("click Quit");
