@@ -15,10 +15,10 @@ public abstract class Button : AudioVideoComponent {
 	private bool _bIsShowed = false;
 	
 	/// <summary>
-	/// Hides the base Show without overriding it, so calls through an AudioVideoComponent reference
-	/// run the base version.
+	/// Overrides the base Show and Hide, so the delayed ShowWithDelay and HideWithDelay run these
+	/// versions too.
 	/// </summary>
-	public virtual void Show()
+	public override void Show()
 	{
 		// The object is activated first, because a coroutine or animation does not run on an
 		// inactive object.
@@ -31,7 +31,7 @@ public abstract class Button : AudioVideoComponent {
 		PlayAnimationClip(_animations._acShow);
 		_bIsShowed = true;
 	}
-	public virtual void Hide()
+	public override void Hide()
 	{
 		this.GetComponent<BoxCollider>().enabled = false;
 		PlayAnimationClip(_animations._acHide);

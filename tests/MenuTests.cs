@@ -63,7 +63,11 @@ public class MenuTests
         Assert.True(mode._components._goBtnClassic.activeInHierarchy && mode._components._goBtnClassic.GetComponent<ButtonNavigate>().IsShowed());
 
         shell = Harness.Start(Progress());
-        shell.Do("click Quit");
+        ButtonNavigate quit = shell.App._scenes._sceneMenu.GetComponent<SceneMenu>()._gameObjects._goBtnQuit.GetComponent<ButtonNavigate>();
+        quit.HideWithDelay();
+        Assert.Contains("'Quit' cannot be clicked now", shell.Do("wait 1.5", "click Quit"));
+        quit.ShowWithDelay();
+        shell.Do("wait 1.5", "click Quit");
         Assert.True(Application.isQuitRequested);
     }
 
