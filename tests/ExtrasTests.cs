@@ -72,6 +72,7 @@ public class ExtrasTests
             Assert.InRange(System.Math.Abs(t.y), 0.5f, 2f);
             Assert.Equal(-3f, t.z);
         });
+        UnityEngine.Random.InitState(7);                              // the trips then do not hang on how long the intro ran
         var reached = new List<Vector3>();
         for (int i = 0; i < 300; i++)                                 // 10 s: about five trips of 2 s
         {
