@@ -77,6 +77,7 @@ public class SceneInstruction : MonoBehaviour
 	public void Show ()
 	{
 		gameObject.SetActive(true);
+		_bDeactivate = false;
 
 		_scrBtnBack.Show();
 		playAnimation(_components._acShow);
