@@ -46,6 +46,8 @@ public class WindowLoad : MonoBehaviour {
 	
 	public void Show(){
 		Activate();
+		_bDeactivate = false;
+		_bHide = false;
 		_animtion.Play("windowShow");
         _bShow = true;
 	}
