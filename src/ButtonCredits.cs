@@ -53,7 +53,7 @@ public class ButtonCredits : Button
 			_tk2dSpriteCharacter = _goSpite.GetComponent<tk2dSprite>();
 			setCollection(_tk2dSpriteCharacter);
 		}
-		if (_iActualFrame < _iFrameAnimation.Length-1){
+		if (_iActualFrame < _iFrameAnimation.Length){
 			// After the first step, SetSprite runs only when the index changes, not on every
 			// repeated entry.
 			if(_iActualFrame-1 >= 0){
@@ -67,6 +67,7 @@ public class ButtonCredits : Button
 		}else{
 			_iActualFrame = 0;
 			_tk2dSpriteCharacter.SetSprite("animation_"+_iType+"_"+_iFrameAnimation[_iActualFrame]);
+			_iActualFrame++;
 		}
 	}
 
