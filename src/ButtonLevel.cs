@@ -179,15 +179,15 @@ public class ButtonLevel : MonoBehaviour
 	}
 
 	private void reloadLevelScore(){
+		// Number and path are rebuilt here in case the object or its parent was renamed or moved
+		// since init.
+		setLevelNumber();
+
 		if(_bClassicLevel){
 			_iLevelScore = Data.LoadLevelScore(Data._LEVEL_CLASSIC_SCORE+_iLevelNum);
 		}else{
 			_iLevelScore = Data.LoadLevelScore(Data._LEVEL_STORY_SCORE+_iLevelNum);
 		}
-
-		// Number and path are rebuilt here in case the object or its parent was renamed or moved
-		// since init.
-		setLevelNumber();
 
 		prepareLevelPath();
 		// load level preference
