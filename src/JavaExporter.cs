@@ -128,9 +128,8 @@ public class JavaExporter : MonoBehaviour
       _sTemp += _sLevels[i];
     }
 
-    // The default case inserts the text "LoadLevel(0)" with no semicolon, and case 0 is never
-    // generated.
-    _sTemp += "\n\t\t\tdefault:\n"+ _sNewLine + "\nLoadLevel(0)" + _sNewLine + "\n\t\t\treturn true;"; 
+    // The default case loads level 1, the first case generated; there is no case 0.
+    _sTemp += "\n\t\t\tdefault:\n"+ _sNewLine + "\nLoadLevel(1);" + _sNewLine + "\n\t\t\treturn true;"; 
     _sTemp += _sEndLine;
 
     Debug.Log(_sTemp);
