@@ -539,11 +539,13 @@ public class Shell
             {
                 ButtonLevel b = stage.transform.GetChild(i).GetComponent<ButtonLevel>();
                 if (b == null) continue;
-                s.Append(" " + b._iLevelNum + (b._bIsUnlocked ? "" : "#") + (b._gameObjects._goStar1 != null && b._gameObjects._goStar1.activeSelf ? "*" : ""));
+                s.Append(" " + b._iLevelNum + (b._bIsUnlocked ? "" : "#"));
+                foreach (GameObject star in new[] { b._gameObjects._goStar1, b._gameObjects._goStar2, b._gameObjects._goStar3 })
+                    if (star != null && star.activeSelf) s.Append('*');
             }
             s.AppendLine();
         }
-        return s.Length == 0 ? "" : s + "     (click <stage>.Stage/<n>.Level; level = (stage-1)*16+n; # locked, * star)\n";
+        return s.Length == 0 ? "" : s + "     (click <stage>.Stage/<n>.Level; level = (stage-1)*16+n; # locked, a * for each star)\n";
     }
 
     string Warriors()

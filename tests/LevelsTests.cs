@@ -24,9 +24,9 @@ public class LevelsTests
         shell.Do("click Play");
         string screen = shell.Do("click Story");
         Assert.Contains("== Levels ==", screen);
-        Assert.Contains("1.Stage: 1* 2 3# 4# 5#", screen);
+        Assert.Contains("1.Stage: 1** 2 3# 4# 5#", screen);
         Assert.Contains("5.Stage: 65# 66#", screen);
-        Assert.Equal(80, Regex.Matches(screen, @" \d+#?\*?(?= |\n)").Count);
+        Assert.Equal(80, Regex.Matches(screen, @" \d+#?\**(?= |\n)").Count);
 
         screen = shell.Do("click 1.Stage/1.Level");
         Assert.Contains("== QuickView ==", screen);
@@ -80,7 +80,7 @@ public class LevelsTests
         Assert.Contains("1.Stage: 1 2 3* 4# ", shell.Do("click Story"));
         // Level 4 is won with top marks after it was shown locked: all three stars show; level 3 has one.
         Data.SaveLevelScore(Data._LEVEL_STORY_SCORE + 4, 100000);
-        shell.Do("click Back", "click Story");
+        Assert.Contains("1.Stage: 1 2 3* 4*** 5# ", shell.Do("click Back", "click Story"));
         Transform stage = GameObject.Find("1.Stage").transform;
         BtnLevelGameObjects won = stage.GetChild(3).GetComponent<ButtonLevel>()._gameObjects, one = stage.GetChild(2).GetComponent<ButtonLevel>()._gameObjects;
         Assert.True(won._goStar1.activeSelf && won._goStar2.activeSelf && won._goStar3.activeSelf);

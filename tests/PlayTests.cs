@@ -139,7 +139,7 @@ public class PlayTests
         Assert.Contains("score 0  moves 15", screen);
         Assert.Contains("== Game ==", shell.Do("click GoalWindow"));
         screen = shell.Do("key P", "wait 5", "click Next");                                 // next: back to the level list
-        Assert.Contains("1.Stage: 1 2* 3 4#", screen);
+        Assert.Contains("1.Stage: 1 2*** 3 4#", screen);
     }
 
     // Each mode (SceneGame.setGameMode) on the first story level that uses it, played to its end.
