@@ -449,7 +449,7 @@ public class AppController : MonoBehaviour
     /// <summary>
     /// _iMessage and _iEarnedCharacter default to 14 and 5 when the caller gives no value.
     /// </summary>
-    public void showGameOver(LevelConfig _config, int _iEarnedScore, bool _bWin, bool _bClassic, int _iMessage = 14, int _iEarnedCharacter = 5)
+    public void showGameOver(LevelConfig _config, int _iEarnedScore, bool _bWin, bool _bClassic, int _iMessage = TextConfig._TEXT_TRY_AGAIN, int _iEarnedCharacter = 5)
     {
         _sceneGame.hideNavigateButtons();
         setScene(eScene._eGameOver);

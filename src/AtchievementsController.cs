@@ -85,8 +85,8 @@ public class AtchievementsController : MonoBehaviour
     //Nastavenie textov
     private void preapareText()
     {
-        _fntUlocked.Size = _configText.getTextHeight(54);
-        _fntUlocked.Text = _configText.getString(54);
+        _fntUlocked.Size = _configText.getTextHeight(TextConfig._TEXT_WARRIOR_UNLOCKED);
+        _fntUlocked.Text = _configText.getString(TextConfig._TEXT_WARRIOR_UNLOCKED);
     }
 
     private void setSprite(int _iWarrior)

@@ -93,8 +93,8 @@ public class GoalController : MonoBehaviour
         _tk2dSprMaxWar = _components._goModeMaxWar.GetComponent<tk2dSprite>();
 
         // Sets the normal title at start; prepareTexts switches it for classic levels.
-        _fntGoal.Size = _configTexts.getTextHeight(16);
-        _fntGoal.Text = _configTexts.getString(16);
+        _fntGoal.Size = _configTexts.getTextHeight(TextConfig._TEXT_GOLAS);
+        _fntGoal.Text = _configTexts.getString(TextConfig._TEXT_GOLAS);
     }
 
     void Update()
@@ -118,86 +118,86 @@ public class GoalController : MonoBehaviour
         // Classic levels use their own instruction text and title and ignore the game mode.
         if (_bClassic)
         {
-            _fntInstructionClassic.Size = _configTexts.getTextHeight(36);
-            _fntInstructionClassic.Text = _configTexts.getString(36);
-            _fntGoal.Size = _configTexts.getTextHeight(50);
-            _fntGoal.Text = _configTexts.getString(50);
+            _fntInstructionClassic.Size = _configTexts.getTextHeight(TextConfig._TEXT_CLASSIC_GOAL);
+            _fntInstructionClassic.Text = _configTexts.getString(TextConfig._TEXT_CLASSIC_GOAL);
+            _fntGoal.Size = _configTexts.getTextHeight(TextConfig._TEXT_RULES);
+            _fntGoal.Text = _configTexts.getString(TextConfig._TEXT_RULES);
         }else{
-            _fntGoal.Size = _configTexts.getTextHeight(16);
-            _fntGoal.Text = _configTexts.getString(16);
+            _fntGoal.Size = _configTexts.getTextHeight(TextConfig._TEXT_GOLAS);
+            _fntGoal.Text = _configTexts.getString(TextConfig._TEXT_GOLAS);
 
             if (_eGameMode == eGameMode._eTime)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(21);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_REACH);
                 // The text is built as a phrase, the level's minimum score and a closing phrase,
                 // separated by spaces.
-                _fntInstruction.Text = _configTexts.getString(21) + " " + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(22);
+                _fntInstruction.Text = _configTexts.getString(TextConfig._TEXT_REACH) + " " + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(TextConfig._TEXT_REACH_2);
             }
             else if (_eGameMode == eGameMode._eTimePerception)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(23);
-                _fntInstruction.Text = _configTexts.getString(23);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_TIME_PERCEPTION);
+                _fntInstruction.Text = _configTexts.getString(TextConfig._TEXT_TIME_PERCEPTION);
             }
             else if (_eGameMode == eGameMode._ePuzzle)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(24);
-                _fntInstruction.Text = _configTexts.getString(24);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_PUZZLE);
+                _fntInstruction.Text = _configTexts.getString(TextConfig._TEXT_PUZZLE);
             }
             else if (_eGameMode == eGameMode._eScore)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(21);
-                _fntInstruction.Text = _configTexts.getString(21) + " " + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(22);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_REACH);
+                _fntInstruction.Text = _configTexts.getString(TextConfig._TEXT_REACH) + " " + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(TextConfig._TEXT_REACH_2);
             }
             else if (_eGameMode == eGameMode._eTimePlusScore || _eGameMode == eGameMode._eTimePerPlusScore)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(21);
-                _fntInstruction.Text = _configTexts.getString(21) + " " + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(22);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_REACH);
+                _fntInstruction.Text = _configTexts.getString(TextConfig._TEXT_REACH) + " " + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(TextConfig._TEXT_REACH_2);
             }
             else if (_eGameMode == eGameMode._eTimePlusMax)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(69);
-                _fntInstruction.Text = _configTexts.getString(69);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_TIME_PLUS_MAX_VALUE);
+                _fntInstruction.Text = _configTexts.getString(TextConfig._TEXT_TIME_PLUS_MAX_VALUE);
             }
             else if (_eGameMode == eGameMode._eTimePerPlusMax)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(70);
-                _fntInstruction.Text = _configTexts.getString(70);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_TIME_PER_PLUS_MAX_VALUE);
+                _fntInstruction.Text = _configTexts.getString(TextConfig._TEXT_TIME_PER_PLUS_MAX_VALUE);
             }
             else if (_eGameMode == eGameMode._eTimePlusCollector)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(66);
-                _fntInstruction.Text = _configTexts.getString(66);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_TIME_PLUS_COLLECT);
+                _fntInstruction.Text = _configTexts.getString(TextConfig._TEXT_TIME_PLUS_COLLECT);
             }
             else if (_eGameMode == eGameMode._eTimePerPlusCollector)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(67);
-                _fntInstruction.Text = _configTexts.getString(67);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_TIME_PER_PLUS_COLLECT);
+                _fntInstruction.Text = _configTexts.getString(TextConfig._TEXT_TIME_PER_PLUS_COLLECT);
             }
             else if (_eGameMode == eGameMode._eCollector)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(58);
-                _fntInstruction.Text = _configTexts.getString(58);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_COLLECT_ARMY);
+                _fntInstruction.Text = _configTexts.getString(TextConfig._TEXT_COLLECT_ARMY);
             }
             else if (_eGameMode == eGameMode._eMaxValue)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(56);
-                _fntInstruction.Text = _configTexts.getString(56);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_REACH_WARRIOR);
+                _fntInstruction.Text = _configTexts.getString(TextConfig._TEXT_REACH_WARRIOR);
             }
             else if (_eGameMode == eGameMode._eMaxPlusMoves)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(68);
-                _fntInstruction.Text = _configTexts.getString(68);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_MOVES_PLUS_MAX_VALUE);
+                _fntInstruction.Text = _configTexts.getString(TextConfig._TEXT_MOVES_PLUS_MAX_VALUE);
             }
             else if (_eGameMode == eGameMode._eScorePlusMax)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(56);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_REACH_WARRIOR);
                 // A leading line break moves the text down.
-                _fntInstruction.Text = "\n" + _configTexts.getString(21) + " " + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(17) + "\n" + _configTexts.getString(56);
+                _fntInstruction.Text = "\n" + _configTexts.getString(TextConfig._TEXT_REACH) + " " + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(TextConfig._TEXT_POINTS) + "\n" + _configTexts.getString(TextConfig._TEXT_REACH_WARRIOR);
             }
             else if (_eGameMode == eGameMode._eScorePlusMoves)
             {
-                _fntInstruction.Size = _configTexts.getTextHeight(57);
-                _fntInstruction.Text = "\n" + _configTexts.getString(21) + " " + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(17) + "\n" + _configTexts.getString(57);
+                _fntInstruction.Size = _configTexts.getTextHeight(TextConfig._TEXT_LIMITED_MOVES);
+                _fntInstruction.Text = "\n" + _configTexts.getString(TextConfig._TEXT_REACH) + " " + _appController.getConfigManager()._confLevel._iMinScore + " " + _configTexts.getString(TextConfig._TEXT_POINTS) + "\n" + _configTexts.getString(TextConfig._TEXT_LIMITED_MOVES);
             }else{
                 // Modes with no matching branch get a fixed size and literal text.
                 _fntInstruction.Size = 3;

@@ -57,16 +57,16 @@ public class LvlLockController : MonoBehaviour
 	/// </summary>
 	public void ShowLockedLevels()
 	{
-		Show(true, _configText.getString(56) + "\n" + _configText.getString(43), _configText.getTextHeight(56));
+		Show(true, _configText.getString(TextConfig._TEXT_REACH_WARRIOR) + "\n" + _configText.getString(TextConfig._TEXT_WARRIOR_7), _configText.getTextHeight(TextConfig._TEXT_REACH_WARRIOR));
 	}
 
 	// true: a locked story level, false: a locked classic level
 	public void ShowWarrior(bool _bStory)
 	{
 		if(_bStory)
-			Show(true, _configText.getString(52), _configText.getTextHeight(52));
+			Show(true, _configText.getString(TextConfig._TEXT_LOCKED_LEVEL_STORY), _configText.getTextHeight(TextConfig._TEXT_LOCKED_LEVEL_STORY));
 		else
-			Show(false, _configText.getString(51), _configText.getTextHeight(51));
+			Show(false, _configText.getString(TextConfig._TEXT_LOCKED_LEVEL_CLASSIC), _configText.getTextHeight(TextConfig._TEXT_LOCKED_LEVEL_CLASSIC));
 	}
 
 	// A tap while the pop-up shows starts it again with the new text.

@@ -30,8 +30,8 @@ public class NewRecordController : MonoBehaviour
 		_animation = GetComponent<Animation>();
 		_audioSource = GetComponent<AudioSource>();
 
-		_fntNewRecord.Size = _configText.getTextHeight(11);
-		_fntNewRecord.Text = _configText.getString(11);
+		_fntNewRecord.Size = _configText.getTextHeight(TextConfig._TEXT_NEW_RECORD);
+		_fntNewRecord.Text = _configText.getString(TextConfig._TEXT_NEW_RECORD);
 
 		Deactivate();
 	}

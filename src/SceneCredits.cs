@@ -107,7 +107,7 @@ public class SceneCredits : MonoBehaviour
 	{
 		// The title is read by index from the text config, so the localized string depends on that
 		// table's entry order.
-		_fntTitle.Text=_texts.getString(31);
+		_fntTitle.Text=_texts.getString(TextConfig._TEXT_CREDITS);
 	}
 	
 	

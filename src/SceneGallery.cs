@@ -117,8 +117,8 @@ public class SceneGallery : MonoBehaviour {
       _fntUnlock = _gameObjects._goFntUnlock.GetComponent<EasyFontTextMesh>();
       _fntWindowUnlocked = _gameObjects._goUnlckWinTitle.GetComponent<EasyFontTextMesh>();
 
-      _fntWindowUnlocked.Size = _textConfig.getTextHeight(55);
-      _fntWindowUnlocked.Text = _textConfig.getString(55);
+      _fntWindowUnlocked.Size = _textConfig.getTextHeight(TextConfig._TEXT_WARRIOR_UNLOCKED_BIG);
+      _fntWindowUnlocked.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_UNLOCKED_BIG);
    }
 
    //Grab references
@@ -741,19 +741,19 @@ public class SceneGallery : MonoBehaviour {
       _fntCharName.FontColorBottom = _gameObjects._colorsFnt[_iWarrior];
       // Text ids 37..49 hold the names of warriors 0..12; other indices leave the name unchanged.
       switch(_iWarrior) {
-      case 0: _fntCharName.Text = _textConfig.getString(37); break;
-      case 1: _fntCharName.Text = _textConfig.getString(38); break;
-      case 2: _fntCharName.Text = _textConfig.getString(39); break;
-      case 3: _fntCharName.Text = _textConfig.getString(40); break;
-      case 4: _fntCharName.Text = _textConfig.getString(41); break;
-      case 5: _fntCharName.Text = _textConfig.getString(42); break;
-      case 6: _fntCharName.Text = _textConfig.getString(43); break;
-      case 7: _fntCharName.Text = _textConfig.getString(44); break;
-      case 8: _fntCharName.Text = _textConfig.getString(45); break;
-      case 9: _fntCharName.Text = _textConfig.getString(46); break;
-      case 10: _fntCharName.Text = _textConfig.getString(47); break;
-      case 11: _fntCharName.Text = _textConfig.getString(48); break;
-      case 12: _fntCharName.Text = _textConfig.getString(49); break;
+      case 0: _fntCharName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_1); break;
+      case 1: _fntCharName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_2); break;
+      case 2: _fntCharName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_3); break;
+      case 3: _fntCharName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_4); break;
+      case 4: _fntCharName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_5); break;
+      case 5: _fntCharName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_6); break;
+      case 6: _fntCharName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_7); break;
+      case 7: _fntCharName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_8); break;
+      case 8: _fntCharName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_9); break;
+      case 9: _fntCharName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_10); break;
+      case 10: _fntCharName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_11); break;
+      case 11: _fntCharName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_12); break;
+      case 12: _fntCharName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_13); break;
       }
    }
 

@@ -829,8 +829,8 @@ public class SceneGame : MonoBehaviour
         _fntMaxVal = _gameObjects._goFntMaxVal.GetComponent<EasyFontTextMesh>();
         // Text entry 53 supplies both the font height and the label, and the goal value is
         // appended to the label.
-        _fntMaxVal.Size = _textConfig.getTextHeight(53);
-        _fntMaxVal.Text = _textConfig.getString(53) + _levelConfig._iGoalValue;
+        _fntMaxVal.Size = _textConfig.getTextHeight(TextConfig._TEXT_GET);
+        _fntMaxVal.Text = _textConfig.getString(TextConfig._TEXT_GET) + _levelConfig._iGoalValue;
     }
 
     /// <summary>
@@ -1224,7 +1224,7 @@ public class SceneGame : MonoBehaviour
         // Forces a win straight away, without checking any goal.
         _eGameState = eGameState._eOverWin;
 
-        _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+        _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
     }
 
     /// <summary>
@@ -1264,12 +1264,12 @@ public class SceneGame : MonoBehaviour
                     return;
                 }
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 62, _game.getMaxTileValue() );
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_NO_POSSIBLE_COMBINATIONS, _game.getMaxTileValue() );
             }
             else if(_game.getMaxTileValue() >= 13)
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 12, _game.getMaxTileValue() );
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_WIN, _game.getMaxTileValue() );
             }
             return;
         }
@@ -1279,7 +1279,7 @@ public class SceneGame : MonoBehaviour
         if(!isPossibleCombination() && !_levelConfig._bModePuzzle)
         {
             _eGameState = eGameState._eOverLose;
-            _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 62, 5);
+            _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_NO_POSSIBLE_COMBINATIONS, 5);
             return;
         }
 
@@ -1288,7 +1288,7 @@ public class SceneGame : MonoBehaviour
             if(_iCollectorType1Count <= 0 && _iCollectorType2Count <= 0 && _iCollectorType3Count <= 0)
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 return;
             }
         }
@@ -1300,14 +1300,14 @@ public class SceneGame : MonoBehaviour
                 if(_game._iMaxTileValue >= _levelConfig._iGoalValue )
                 {
                     _eGameState = eGameState._eOverWin;
-                    _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                    _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                     return;
                 }
             }
             else
             {
                 _eGameState = eGameState._eOverLose;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 9, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_NO_MORE_MOVES, 5);
                 return;
             }
         }
@@ -1316,7 +1316,7 @@ public class SceneGame : MonoBehaviour
             if( _game._iMaxTileValue >= _levelConfig._iGoalValue)
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 return;
             }
         }
@@ -1327,13 +1327,13 @@ public class SceneGame : MonoBehaviour
                 if(_iScore >= _levelConfig._iMinScore)
                 {
                     _eGameState = eGameState._eOverWin;
-                    _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                    _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                     return;
                 }
                 else
                 {
                     _eGameState = eGameState._eOverLose;
-                    _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 9, 5);
+                    _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_NO_MORE_MOVES, 5);
                     return;
                 }
             }
@@ -1343,7 +1343,7 @@ public class SceneGame : MonoBehaviour
             if(puzzleGameOver())
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 return;
             }
         }
@@ -1352,7 +1352,7 @@ public class SceneGame : MonoBehaviour
             if(puzzleGameOver())
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 return;
             }
         }
@@ -1361,7 +1361,7 @@ public class SceneGame : MonoBehaviour
             if(_iScore >= _levelConfig._iMinScore)
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 return;
             }
         }
@@ -1372,7 +1372,7 @@ public class SceneGame : MonoBehaviour
                 if(_iScore >= _levelConfig._iMinScore)
                 {
                     _eGameState = eGameState._eOverWin;
-                    _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                    _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 }
                 return;
             }
@@ -1386,20 +1386,20 @@ public class SceneGame : MonoBehaviour
                 if(_iScore >= _levelConfig._iMinScore)
                 {
                     _eGameState = eGameState._eOverWin;
-                    _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                    _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                     return;
                 }
                 else if( _iMoves == 0)
                 {
                     _eGameState = eGameState._eOverLose;
-                    _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 9, 5);
+                    _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_NO_MORE_MOVES, 5);
                     return;
                 }
             }
             else
             {
                 _eGameState = eGameState._eOverLose;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 9, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_NO_MORE_MOVES, 5);
                 return;
             }
         }
@@ -1410,13 +1410,13 @@ public class SceneGame : MonoBehaviour
                 if(_iScore >= _levelConfig._iMinScore)
                 {
                     _eGameState = eGameState._eOverWin;
-                    _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                    _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                     return;
                 }
                 else
                 {
                     _eGameState = eGameState._eOverLose;
-                    _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 8, 5);
+                    _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_TIMES_UP, 5);
                     return;
                 }
             }
@@ -1428,13 +1428,13 @@ public class SceneGame : MonoBehaviour
                 if(_iScore >= _levelConfig._iMinScore)
                 {
                     _eGameState = eGameState._eOverWin;
-                    _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                    _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                     return;
                 }
                 else
                 {
                     _eGameState = eGameState._eOverLose;
-                    _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 8, 5);
+                    _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_TIMES_UP, 5);
                     return;
                 }
             }
@@ -1444,13 +1444,13 @@ public class SceneGame : MonoBehaviour
             if(_iCollectorType1Count <= 0 && _iCollectorType2Count <= 0 && _iCollectorType3Count <= 0)
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 return;
             }
             if(_fTimeToEndLevel <= 0)
             {
                 _eGameState = eGameState._eOverLose;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 8, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_TIMES_UP, 5);
                 return;
             }
         }
@@ -1459,13 +1459,13 @@ public class SceneGame : MonoBehaviour
             if(_game._iMaxTileValue >= _levelConfig._iGoalValue)
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 return;
             }
             else if(_fTimeToEndLevel <= 0)
             {
                 _eGameState = eGameState._eOverLose;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 8, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_TIMES_UP, 5);
                 return;
             }
         }
@@ -1474,13 +1474,13 @@ public class SceneGame : MonoBehaviour
             if(puzzleGameOver())
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 return;
             }
             else if(_fTimeToEndLevel <= 0)
             {
                 _eGameState = eGameState._eOverLose;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 8, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_TIMES_UP, 5);
                 return;
             }
         }
@@ -1489,13 +1489,13 @@ public class SceneGame : MonoBehaviour
             if(_iScore >= _levelConfig._iMinScore)
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 return;
             }
             else if(_fTimeToEndLevel <= 0)
             {
                 _eGameState = eGameState._eOverLose;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 8, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_TIMES_UP, 5);
                 return;
             }
         }
@@ -1504,13 +1504,13 @@ public class SceneGame : MonoBehaviour
             if(_iCollectorType1Count <= 0 && _iCollectorType2Count <= 0 && _iCollectorType3Count <= 0)
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 return;
             }
             else if(_fTimeToEndLevel <= 0)
             {
                 _eGameState = eGameState._eOverLose;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 8, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_TIMES_UP, 5);
                 return;
             }
         }
@@ -1519,13 +1519,13 @@ public class SceneGame : MonoBehaviour
             if(_game._iMaxTileValue >= _levelConfig._iGoalValue)
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 return;
             }
             else if(_fTimeToEndLevel <= 0)
             {
                 _eGameState = eGameState._eOverLose;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 8, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_TIMES_UP, 5);
                 return;
             }
         }
@@ -1534,13 +1534,13 @@ public class SceneGame : MonoBehaviour
             if(puzzleGameOver())
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 return;
             }
             else if(_fTimeToEndLevel <= 0)
             {
                 _eGameState = eGameState._eOverLose;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 8, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_TIMES_UP, 5);
                 return;
             }
         }
@@ -1549,13 +1549,13 @@ public class SceneGame : MonoBehaviour
             if(_iScore >= _levelConfig._iMinScore)
             {
                 _eGameState = eGameState._eOverWin;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, 14, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, true, _bClassicMode, TextConfig._TEXT_TRY_AGAIN, 5);
                 return;
             }
             else if(_fTimeToEndLevel <= 0)
             {
                 _eGameState = eGameState._eOverLose;
-                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 8, 5);
+                _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_TIMES_UP, 5);
                 return;
             }
         }
@@ -1565,7 +1565,7 @@ public class SceneGame : MonoBehaviour
         if(!isPossibleCombination())
         {
             _eGameState = eGameState._eOverLose;
-            _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, 62, 5);
+            _appController.showGameOver(_game.getLevelConfig(), _iScore, false, _bClassicMode, TextConfig._TEXT_NO_POSSIBLE_COMBINATIONS, 5);
             return;
         }
     }

@@ -88,16 +88,16 @@ public class SceneGameMode : MonoBehaviour
 	private void prepareTexts ()
 	{
 		//Story
-		_fntStory.Size = _texts.getTextHeight(34);
-		_fntStory.Text = _texts.getString(34);
+		_fntStory.Size = _texts.getTextHeight(TextConfig._TEXT_STORY);
+		_fntStory.Text = _texts.getString(TextConfig._TEXT_STORY);
 
 		//Classic
-		_fntClassic.Size = _texts.getTextHeight(33);
-		_fntClassic.Text =_texts.getString(33);
+		_fntClassic.Size = _texts.getTextHeight(TextConfig._TEXT_CLASSIC);
+		_fntClassic.Text =_texts.getString(TextConfig._TEXT_CLASSIC);
 
 		//Locked Text
-		_fntStoryLocked.Size = _texts.getTextHeight(34);
-		_fntStoryLocked.Text =_texts.getString(34);
+		_fntStoryLocked.Size = _texts.getTextHeight(TextConfig._TEXT_STORY);
+		_fntStoryLocked.Text =_texts.getString(TextConfig._TEXT_STORY);
 	}
 
 	/// <summary>

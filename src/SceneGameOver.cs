@@ -169,7 +169,7 @@ public class SceneGameOver : MonoBehaviour
 	/// The classic and lose titles both use the caller's message id; only a story win uses string
 	/// 12.
 	/// </summary>
-	private void preapareTxt (int _iLoseTextID = 14)
+	private void preapareTxt (int _iLoseTextID = TextConfig._TEXT_TRY_AGAIN)
 	{
 		if(_bClassic)
 		{
@@ -178,8 +178,8 @@ public class SceneGameOver : MonoBehaviour
 		}
 		else if(_bWinLevel)
 		{
-			_fntTitle.Size = _configText.getTextHeight(12);
-			_fntTitle.Text = _configText.getString(12);
+			_fntTitle.Size = _configText.getTextHeight(TextConfig._TEXT_WIN);
+			_fntTitle.Text = _configText.getString(TextConfig._TEXT_WIN);
 		}
 		else
 		{
@@ -188,8 +188,8 @@ public class SceneGameOver : MonoBehaviour
 		}
 
 		//bestScore
-		_fntBestScoreTitle.Size = _configText.getTextHeight(15);
-		_fntBestScoreTitle.Text = _configText.getString(15);
+		_fntBestScoreTitle.Size = _configText.getTextHeight(TextConfig._TEXT_BEST_SCORE);
+		_fntBestScoreTitle.Text = _configText.getString(TextConfig._TEXT_BEST_SCORE);
 
 		//actualScore
 		_fntActScore.Text = string.Empty + _iScore;
@@ -418,8 +418,8 @@ public class SceneGameOver : MonoBehaviour
 	private IEnumerator LastLevelAnim ()
 	{
 		yield return new WaitForSeconds(1.5f);
-		_fntTitle.Size = _configText.getTextHeight(73);
-		_fntTitle.Text = _configText.getString(73);
+		_fntTitle.Size = _configText.getTextHeight(TextConfig._TEXT_LEVELS_COMPLETE);
+		_fntTitle.Text = _configText.getString(TextConfig._TEXT_LEVELS_COMPLETE);
 	}
 
 	/// <summary>

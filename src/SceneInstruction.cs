@@ -67,11 +67,11 @@ public class SceneInstruction : MonoBehaviour
 
 	private void setTexts ()
 	{
-		_fntTitle.Size = _appController.getConfigManager()._confText.getTextHeight(2);
-		_fntTitle.Text = _appController.getConfigManager()._confText.getString(2);
+		_fntTitle.Size = _appController.getConfigManager()._confText.getTextHeight(TextConfig._TEXT_INSTRUCTIONS);
+		_fntTitle.Text = _appController.getConfigManager()._confText.getString(TextConfig._TEXT_INSTRUCTIONS);
 
-		_fntInstr.Size = _appController.getConfigManager()._confText.getTextHeight(3);
-		_fntInstr.Text = _appController.getConfigManager()._confText.getString(3);
+		_fntInstr.Size = _appController.getConfigManager()._confText.getTextHeight(TextConfig._TEXT_CONTROLS_TOUCH);
+		_fntInstr.Text = _appController.getConfigManager()._confText.getString(TextConfig._TEXT_CONTROLS_TOUCH);
 	}
 
 	public void Show ()

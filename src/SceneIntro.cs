@@ -266,43 +266,43 @@ public class SceneIntro : MonoBehaviour {
 		switch(_iWarrior)
 		{
 		case 0:
-			_fntName.Text = _textConfig.getString(37); 
+			_fntName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_1); 
 			break;
 		case 1:
-			_fntName.Text = _textConfig.getString(38); 
+			_fntName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_2); 
 			break;
 		case 2:
-			_fntName.Text = _textConfig.getString(39); 
+			_fntName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_3); 
 			break;
 		case 3:
-			_fntName.Text = _textConfig.getString(40); 
+			_fntName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_4); 
 			break;
 		case 4:
-			_fntName.Text = _textConfig.getString(41); 
+			_fntName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_5); 
 			break;
 		case 5:
-			_fntName.Text = _textConfig.getString(42); 
+			_fntName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_6); 
 			break;
 		case 6:
-			_fntName.Text = _textConfig.getString(43); 
+			_fntName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_7); 
 			break;
 		case 7:
-			_fntName.Text = _textConfig.getString(44); 
+			_fntName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_8); 
 			break;
 		case 8:
-			_fntName.Text = _textConfig.getString(45); 
+			_fntName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_9); 
 			break;
 		case 9:
-			_fntName.Text = _textConfig.getString(46); 
+			_fntName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_10); 
 			break;
 		case 10:
-			_fntName.Text = _textConfig.getString(47); 
+			_fntName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_11); 
 			break;
 		case 11:
-			_fntName.Text = _textConfig.getString(48); 
+			_fntName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_12); 
 			break;
 		case 12:
-			_fntName.Text = _textConfig.getString(49); 
+			_fntName.Text = _textConfig.getString(TextConfig._TEXT_WARRIOR_13); 
 			break;
 		}
 	}

@@ -89,16 +89,16 @@ public class SceneOptions : MonoBehaviour
 	/// Each label's size and text come from the same text id so the height matches the string.
 	/// </summary>
 	private void prepareTexts(){
-		_fntTitle.Size = _textConfig.getTextHeight(28);
-		_fntTitle.Text= _textConfig.getString(28);
-		_fntMusic.Size = _textConfig.getTextHeight(29);
-		_fntMusic.Text= _textConfig.getString(29);
-		_fntSound.Size = _textConfig.getTextHeight(30);
-		_fntSound.Text= _textConfig.getString(30);
-		_fntInstuction.Size = _textConfig.getTextHeight(2);
-		_fntInstuction.Text= _textConfig.getString(2);
-		_fntCredits.Size = _textConfig.getTextHeight(31);
-		_fntCredits.Text= _textConfig.getString(31);
+		_fntTitle.Size = _textConfig.getTextHeight(TextConfig._TEXT_OPTIONS);
+		_fntTitle.Text= _textConfig.getString(TextConfig._TEXT_OPTIONS);
+		_fntMusic.Size = _textConfig.getTextHeight(TextConfig._TEXT_MUSIC);
+		_fntMusic.Text= _textConfig.getString(TextConfig._TEXT_MUSIC);
+		_fntSound.Size = _textConfig.getTextHeight(TextConfig._TEXT_SOUNDS);
+		_fntSound.Text= _textConfig.getString(TextConfig._TEXT_SOUNDS);
+		_fntInstuction.Size = _textConfig.getTextHeight(TextConfig._TEXT_INSTRUCTIONS);
+		_fntInstuction.Text= _textConfig.getString(TextConfig._TEXT_INSTRUCTIONS);
+		_fntCredits.Size = _textConfig.getTextHeight(TextConfig._TEXT_CREDITS);
+		_fntCredits.Text= _textConfig.getString(TextConfig._TEXT_CREDITS);
 	}
 	public void show()
 	{

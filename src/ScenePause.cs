@@ -83,18 +83,18 @@ public class ScenePause : MonoBehaviour
 	/// Music, sound and instruction labels reuse the same text ids as the options window.
 	/// </summary>
 	private void prepareTexts(){
-		_fntTitle.Size = _textConfig.getTextHeight(32);
-		_fntTitle.Text= _textConfig.getString(32);
-		_fntMusic.Size = _textConfig.getTextHeight(29);
-		_fntMusic.Text= _textConfig.getString(29);
-		_fntSound.Size = _textConfig.getTextHeight(30);
-		_fntSound.Text= _textConfig.getString(30);
-		_fntInstuction.Size = _textConfig.getTextHeight(2);
-		_fntInstuction.Text= _textConfig.getString(2);
-		_fntRestart.Size = _textConfig.getTextHeight(1);
-		_fntRestart.Text= _textConfig.getString(1);
-		_fntResume.Size = _textConfig.getTextHeight(72);
-		_fntResume.Text= _textConfig.getString(72);
+		_fntTitle.Size = _textConfig.getTextHeight(TextConfig._TEXT_PAUSE);
+		_fntTitle.Text= _textConfig.getString(TextConfig._TEXT_PAUSE);
+		_fntMusic.Size = _textConfig.getTextHeight(TextConfig._TEXT_MUSIC);
+		_fntMusic.Text= _textConfig.getString(TextConfig._TEXT_MUSIC);
+		_fntSound.Size = _textConfig.getTextHeight(TextConfig._TEXT_SOUNDS);
+		_fntSound.Text= _textConfig.getString(TextConfig._TEXT_SOUNDS);
+		_fntInstuction.Size = _textConfig.getTextHeight(TextConfig._TEXT_INSTRUCTIONS);
+		_fntInstuction.Text= _textConfig.getString(TextConfig._TEXT_INSTRUCTIONS);
+		_fntRestart.Size = _textConfig.getTextHeight(TextConfig._TEXT_RESTART);
+		_fntRestart.Text= _textConfig.getString(TextConfig._TEXT_RESTART);
+		_fntResume.Size = _textConfig.getTextHeight(TextConfig._TEXT_RESUME);
+		_fntResume.Text= _textConfig.getString(TextConfig._TEXT_RESUME);
 		
 	}
 	public void Show()

@@ -28,8 +28,8 @@ public class ScenePexesso : MonoBehaviour
 		_fntTitle = _components._goFntTitle.GetComponent<EasyFontTextMesh>();
 		_scrGame = GetComponent<PexesoGame>();
 		// The title is set once at init from text id 64.
-		_fntTitle.Size = _appController.getConfigManager()._confText.getTextHeight(64);
-		_fntTitle.Text = _appController.getConfigManager()._confText.getString(64);
+		_fntTitle.Size = _appController.getConfigManager()._confText.getTextHeight(TextConfig._TEXT_SECRETE_GAME);
+		_fntTitle.Text = _appController.getConfigManager()._confText.getString(TextConfig._TEXT_SECRETE_GAME);
 		_scrGame.Init(_appController);
 		_scrBtnBack.Init();
 	}

@@ -97,8 +97,8 @@ public class SceneQuickView : MonoBehaviour
 
     private void initVar()
     {
-        _fntTitle.Size              = _config._confText.getTextHeight(5);
-        _sLevel                     = _config._confText.getString(5);
+        _fntTitle.Size              = _config._confText.getTextHeight(TextConfig._TEXT_LEVEL);
+        _sLevel                     = _config._confText.getString(TextConfig._TEXT_LEVEL);
     }
 
     private void createQuickViews()

@@ -139,8 +139,8 @@ public class TutorialController : MonoBehaviour
 		}
 		
 		transform.localScale = Vector3.one;
-		_fntTutorial.Size = _text.getTextHeight(25);
-		_fntTutorial.Text = _text.getString(25);
+		_fntTutorial.Size = _text.getTextHeight(TextConfig._TEXT_TUTORIAL_PART_1);
+		_fntTutorial.Text = _text.getString(TextConfig._TEXT_TUTORIAL_PART_1);
 		_animation.Play("tutorialTextShow");
         _psTutorial.Play();
 		_scrGame.setEnableInput(true);
@@ -151,8 +151,8 @@ public class TutorialController : MonoBehaviour
 		_iActualStep = 2;
 		_animation.Play("tutorialTextHide");
 		_scrGame.setEnableInput(false);
-        _fntTutorial.Size = _text.getTextHeight(26);
-		_fntTutorial.Text = _text.getString(26);
+        _fntTutorial.Size = _text.getTextHeight(TextConfig._TEXT_TUTORIAL_PART_2);
+		_fntTutorial.Text = _text.getString(TextConfig._TEXT_TUTORIAL_PART_2);
 		_scrGame.setEnableInput(true);
 		_animation.Play("tutorialTextShow");
         _psTutorial.Play();
@@ -162,9 +162,9 @@ public class TutorialController : MonoBehaviour
 	
 		_iActualStep = 3;
 		_scrGame.setEnableInput(false);
-		_fntTutorial.Size = _text.getTextHeight(27);
+		_fntTutorial.Size = _text.getTextHeight(TextConfig._TEXT_TUTORIAL_PART_3);
         // Step 3 shows text 27 and text 61 together on two lines.
-        _fntTutorial.Text = _text.getString(27) + "\n" + _text.getString(61);
+        _fntTutorial.Text = _text.getString(TextConfig._TEXT_TUTORIAL_PART_3) + "\n" + _text.getString(TextConfig._TEXT_TURIAL_CLICK);
 		
         for (int _iIdy = _configLevel._iTOTAL_ROWS - 1; _iIdy >= 0; _iIdy--)
         {
@@ -184,8 +184,8 @@ public class TutorialController : MonoBehaviour
 	public void setFourthStep(){
 		_iActualStep = 4;
 		_scrGame.setEnableInput(false);
-		_fntTutorial.Size = _text.getTextHeight(61);
-		_fntTutorial.Text = _text.getString(61);
+		_fntTutorial.Size = _text.getTextHeight(TextConfig._TEXT_TURIAL_CLICK);
+		_fntTutorial.Text = _text.getString(TextConfig._TEXT_TURIAL_CLICK);
 		_animation.Play("tutorialTextShow");
         _psTutorial.Play();
 	}
@@ -257,14 +257,14 @@ public class TutorialController : MonoBehaviour
 			return;	
 		}
 		if(_iStep == 1){
-			_fntTutorial.Size = _text.getTextHeight(25);
-			_fntTutorial.Text = _text.getString(25);
+			_fntTutorial.Size = _text.getTextHeight(TextConfig._TEXT_TUTORIAL_PART_1);
+			_fntTutorial.Text = _text.getString(TextConfig._TEXT_TUTORIAL_PART_1);
 		}else if(_iStep == 2){
-			_fntTutorial.Size = _text.getTextHeight(26);
-			_fntTutorial.Text = _text.getString(26);
+			_fntTutorial.Size = _text.getTextHeight(TextConfig._TEXT_TUTORIAL_PART_2);
+			_fntTutorial.Text = _text.getString(TextConfig._TEXT_TUTORIAL_PART_2);
 		}else if(_iStep == 3){
-			_fntTutorial.Size = _text.getTextHeight(27);
-			_fntTutorial.Text = _text.getString(27);
+			_fntTutorial.Size = _text.getTextHeight(TextConfig._TEXT_TUTORIAL_PART_3);
+			_fntTutorial.Text = _text.getString(TextConfig._TEXT_TUTORIAL_PART_3);
 		}
 	}
 	

@@ -38,8 +38,8 @@ public class WindowLoad : MonoBehaviour {
 		_scrBtnNo = _goBtnNo.GetComponent<ButtonNavigate>();
 	
 		// The prompt text is set once here from text entry 65 and is not refreshed later.
-		_fntText.Size = _appController.getConfigManager()._confText.getTextHeight(65);
-		_fntText.Text = _appController.getConfigManager()._confText.getString(65);
+		_fntText.Size = _appController.getConfigManager()._confText.getTextHeight(TextConfig._TEXT_LOAD_GAME);
+		_fntText.Text = _appController.getConfigManager()._confText.getString(TextConfig._TEXT_LOAD_GAME);
 		_scrBtnYes.Init();
 		_scrBtnNo.Init();
 	}

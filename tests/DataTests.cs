@@ -59,7 +59,7 @@ public class DataTests
         // A size such as "~1.6" reads the same on a device whose locale writes a decimal comma.
         var culture = System.Globalization.CultureInfo.CurrentCulture;
         System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
-        try { Assert.Equal(1.6f, texts.getTextHeight(3)); }
+        try { Assert.Equal(1.6f, texts.getTextHeight(TextConfig._TEXT_CONTROLS_TOUCH)); }
         finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
     }
 
