@@ -1309,9 +1309,9 @@ public class AppController : MonoBehaviour
         PlayerPrefs.Save();
     }
 
-    private void save(string _sKey, string _iValue)
+    private void save(string _sKey, string _sValue)
     {
-        PlayerPrefs.SetString(_sKey, _iValue);
+        PlayerPrefs.SetString(_sKey, _sValue);
         PlayerPrefs.Save();
     }
 

@@ -172,10 +172,10 @@ public class ButtonWarrior : MonoBehaviour {
 	}
 
 	// character RELOAD
-	public void reload(int _iSelected, bool _bUnlocked, bool _iShowed){
+	public void reload(int _iSelected, bool _bUnlocked, bool _bShowed){
 		_bIamLocked = !_bUnlocked;
 		if(!_bIamShowed)
-			_bIamShowed = _iShowed;
+			_bIamShowed = _bShowed;
 
 		// if SELECTED is SET
 		if(_iSelected == _iCharacterID)

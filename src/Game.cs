@@ -855,15 +855,15 @@ public class Game : MonoBehaviour {
 			GameObject _scrTmpGameObject = _goGameTiles[_iX, _iY];
 			GameObject _scrTmpGameObject2 = _goGameTiles[_iOldX, _iOldY];
 			// used for move in GameObj
-			GameTile _scrTmpGameObjectt = _scrGameTiles[_iX, _iY];
-			GameTile _scrTmpGameObjecttt = _scrGameTiles[_iOldX, _iOldY];
+			GameTile _scrTmpGameScript = _scrGameTiles[_iX, _iY];
+			GameTile _scrTmpGameScript2 = _scrGameTiles[_iOldX, _iOldY];
 			_goGameTiles[_iOldX, _iOldY] = _scrTmpGameObject;
 			_goGameTiles[_iX, _iY] = _scrTmpGameObject2;
 			
 			
 			// used for move in GameScr
-			_scrGameTiles[_iX, _iY] = _scrTmpGameObjecttt;
-			_scrGameTiles[_iOldX, _iOldY] = _scrTmpGameObjectt;
+			_scrGameTiles[_iX, _iY] = _scrTmpGameScript2;
+			_scrGameTiles[_iOldX, _iOldY] = _scrTmpGameScript;
 			
 			
 			_scrGameTiles[_iX, _iY]._iX = _iX;

@@ -655,14 +655,14 @@ public class SceneGallery : MonoBehaviour {
       _fntCharProgress.Text = string.Empty;
    }
    /// <summary>
-   /// _bShadow picks black or white; _bVisible gives alpha 0, otherwise alpha 1.
+   /// _bShadow picks black or white; _bTransparent gives alpha 0, otherwise alpha 1.
    /// </summary>
-   private void setShadowColor(tk2dSprite _sprite, bool _bVisible, bool _bShadow) {
+   private void setShadowColor(tk2dSprite _sprite, bool _bTransparent, bool _bShadow) {
       Color _clrSprite = Color.black;
       if(!_bShadow) {
          _clrSprite = Color.white;
       }
-      if(_bVisible) {
+      if(_bTransparent) {
          // MoveTowards from 0 toward 1 by step 0 returns 0; by step 1 it returns 1.
          _clrSprite.a = Mathf.MoveTowards(0.0f, 1f, 0f);  
       } else {

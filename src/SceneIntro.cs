@@ -310,15 +310,15 @@ public class SceneIntro : MonoBehaviour {
 	/*
 	 * set Character Sprite
 	 */
-	void setSprite(int _iName){
+	void setSprite(int _iCharacter){
 		//first stop the particle system
 		_psCharacter.Stop();
 
 		//change the sprite
-		_tk2dSpriteCharacter.SetSprite("gallery_"+_iName);
+		_tk2dSpriteCharacter.SetSprite("gallery_"+_iCharacter);
 
 		//change the sprite texture offset in the shader material
-		_psCharacter.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2( _components._fTextureOffset[_iName-1],0f));
+		_psCharacter.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", new Vector2( _components._fTextureOffset[_iCharacter-1],0f));
 
 		//play the particle system
 		_psCharacter.Play();
