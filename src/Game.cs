@@ -1126,8 +1126,7 @@ public class Game : MonoBehaviour {
 		}else
 			return Random.Range(_configLevel._iStart_Number,_iMaxTileValue);
 		
-		int _iTmpValue = (int)_alTmpArray[(Random.Range(0,_alTmpArray.Count))];
-		return _iTmpValue;
+		return (int)_alTmpArray[(Random.Range(0,_alTmpArray.Count))];
 	}
 	
 	/// <summary>

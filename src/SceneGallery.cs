@@ -287,7 +287,7 @@ public class SceneGallery : MonoBehaviour {
       // animations have all stopped.
       _bDeactivate = true;
       _animBottom.Play("tableHide");
-      _animCenter.Play("charHideLeft");
+      _animCenter.Play(_CHARACTER_ANIM_LEFT_HIDE);
       _animTop.Play("topHide");
       _scrBtnBack.Hide();
    }
