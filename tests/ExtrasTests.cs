@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 19-21: the editor export to the log, the scene helpers and low-end devices.</summary>
+/// <summary>The editor export to the log, the scene helpers and low-end devices.</summary>
 public class ExtrasTests
 {
     static T Of<T>(string objectName) where T : Component =>

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 13-15: achievements won by merging in classic, the gallery of warriors and the memory game.</summary>
+/// <summary>Achievements won by merging in classic, the gallery of warriors and the memory game.</summary>
 public class GalleryTests
 {
     // A classic board with groups left after any one merge: three 7s top left, pairs of 1s..4s.

@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 10: the pause — Escape, the pause button and an application pause; what its buttons do.</summary>
+/// <summary>The pause — Escape, the pause button and an application pause; what its buttons do.</summary>
 public class PauseTests
 {
     // Saved progress with the tutorial done (and, for story levels, warrior 7 and the given level open).
