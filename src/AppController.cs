@@ -447,7 +447,7 @@ public class AppController : MonoBehaviour
     }
 
     /// <summary>
-    /// _iMessage and _iEarnedCharacter default to 14 and 5 when the caller gives no value.
+    /// _iMessage and _iEarnedCharacter default to _TEXT_TRY_AGAIN and 5 when the caller gives no value.
     /// </summary>
     public void showGameOver(LevelConfig _config, int _iEarnedScore, bool _bWin, bool _bClassic, int _iMessage = TextConfig._TEXT_TRY_AGAIN, int _iEarnedCharacter = 5)
     {

@@ -166,8 +166,8 @@ public class SceneGameOver : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The classic and lose titles both use the caller's message id; only a story win uses string
-	/// 12.
+	/// The classic and lose titles both use the caller's message id; only a story win uses
+	/// _TEXT_WIN.
 	/// </summary>
 	private void preapareTxt (int _iLoseTextID = TextConfig._TEXT_TRY_AGAIN)
 	{
